@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using System.Runtime.CompilerServices;
+
+[System.Serializable]
+public class SceneLoading : MonoBehaviour
+{
+
+	public TextMesh percentageText;
+
+	public void Update ()
+	{
+		// Progress runs 0 to 1, shown as a whole percentage.
+		percentageText.text = RuntimeServices.op_Addition(Mathf.RoundToInt(100 * Application.GetStreamProgressForLevel("MainMenu")), "%");
+		// Checked every frame, so the level loads on the first frame the stream is ready.
+		if (Application.CanStreamedLevelBeLoaded("MainMenu")) {
+			Application.LoadLevel("MainMenu");
+		}
+	}
+}
