@@ -65,10 +65,6 @@ public class TentacleBase : MonoBehaviour
     tentacles = new ArrayList();
     BuildList();
 
-    // BuildList already walks the chain, so this second walk appends every segment again and the
-    // list holds each one twice, doubling count below.
-    RecurseBuildList(firstTentacle);
-
     float count = tentacles.Count;
     // N is 1 plus the triangular number of count-1; for count 8 it is 1+28 = 29, so massCap is
     // about 1.03.
