@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine: audio. Nothing is heard; each sound that starts audibly prints `[sound] <clip name>`.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		float len;
+		public AudioClip(string name, float length) { this.name = name; len = length; }
+		public float length { get { return len; } }
+		public bool isReadyToPlay { get { return true; } }
+	}
+
+	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1;
+		public static bool pause;
+		internal static void Reset() { volume = 1; pause = false; }
+	}
+
+	// Plays in game time: isPlaying turns false after the clip's length unless it loops
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1, pitch = 1, minVolume, maxVolume = 1, rolloffFactor = 1, minDistance = 1, maxDistance = 500, panLevel = 1;
+		public bool loop, mute, playOnAwake = true, bypassEffects;
+		public AudioRolloffMode rolloffMode;
+		public int priority = 128;
+		bool playing, paused;
+		float pos, oneShotLeft;
+		public float time { get { return pos; } set { pos = value; } }
+		public bool isPlaying { get { return (playing && !paused) || oneShotLeft > 0; } }
+
+		void Awake() { playing = paused = false; pos = oneShotLeft = 0; if (playOnAwake && clip) Play(); }
+		void Update()
+		{
+			float dt = Time.deltaTime * Mathf.Abs(pitch);
+			if (oneShotLeft > 0) oneShotLeft -= dt;
+			if (!playing || paused) return;
+			pos += dt;
+			if (clip == null || pos < clip.length) return;
+			if (loop && clip.length > 0) pos = Mathf.Repeat(pos, clip.length);
+			else { playing = false; pos = 0; }
+		}
+		// Prints the clip's name when the listener could hear it
+		static void Heard(AudioClip c, float vol, bool muted)
+		{
+			if (c != null && vol > 0 && !muted && AudioListener.volume > 0 && !AudioListener.pause && EngineHost.Out != null)
+				EngineHost.Out.WriteLine("[sound] " + c.name);
+		}
+		public void Play()
+		{
+			if (paused && playing) { paused = false; return; }
+			playing = true; paused = false; pos = 0;
+			Heard(clip, volume, mute);
+		}
+		public void Play(ulong delay) { Play(); }
+		public void Stop() { playing = false; paused = false; pos = 0; oneShotLeft = 0; }
+		public void Pause() { if (playing) paused = true; }
+		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
+		public void PlayOneShot(AudioClip c, float volumeScale)
+		{
+			if (c == null) return;
+			oneShotLeft = Mathf.Max(oneShotLeft, c.length);
+			Heard(c, volume * volumeScale, mute);
+		}
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { PlayClipAtPoint(c, position, 1); }
+		// Like Unity: a temporary "One shot audio" object that goes when the clip ends
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float vol)
+		{
+			if (c == null) return;
+			GameObject go = new GameObject("One shot audio");
+			go.transform.position = position;
+			AudioSource s = (AudioSource)go.AddComponent(typeof(AudioSource));
+			s.playOnAwake = false;
+			s.clip = c;
+			s.volume = vol;
+			s.Play();
+			Object.Destroy(go, c.length);
+		}
+	}
+}
