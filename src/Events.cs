@@ -14,6 +14,7 @@ public class MessageEggAttached : Message {
 		this.egg = egg;
 		this.tentacle = tentacle;
 		squid = tentacle.@base.squid;
+		Send();
 	}
 }
 
@@ -29,6 +30,7 @@ public class MessageEggCollected : Message {
 		this.collector = collector;
 		// Looks up the "collect" combo when the message is built, so it reflects that moment.
 		combo = (ScoreCombo) ScoreManager.use.keeper.GetCombo("collect");
+		Send();
 	}
 }
 
@@ -39,6 +41,7 @@ public class MessageEggDestroyed : Message {
 	
 	public MessageEggDestroyed(Egg egg) : base("gameplay") {
 		this.egg = egg;
+		Send();
 	}
 }
 
@@ -50,6 +53,7 @@ public class MessageEggsDetached : Message {
 	
 	public MessageEggsDetached(Egg[] eggs) : base("gameplay") {
 		this.eggs = eggs;
+		Send();
 	}
 }
 
@@ -60,6 +64,7 @@ public class MessageEnemyAttack : Message {
 	
 	public MessageEnemyAttack(BaseEnemy enemy) : base("enemy") {
 		this.enemy = enemy;
+		Send();
 	}
 }
 
@@ -76,6 +81,7 @@ public class MessageEnemyDamaged : Message {
 		this.amount = amount;
 		this.type = type;
 		this.source = source;
+		Send();
 	}
 }
 
@@ -93,6 +99,7 @@ public class MessageEnemyDied : Message {
 		this.source = source;
 		// Null when the enemy has no EnemyVisuals component.
 		enemyVisuals = (EnemyVisuals) enemy.GetComponent(typeof(EnemyVisuals));
+		Send();
 	}
 }
 
@@ -113,6 +120,7 @@ public class MessageSpawnableRemoved : Message {
 		// component is absent.
 		enemy = (BaseEnemy) spawnable.GetComponent(typeof(Enemy));
 		spawnedFrom = (SpawnPoint) spawnable.GetComponent(typeof(SpawnPoint));
+		Send();
 	}
 }
 
@@ -131,6 +139,7 @@ public class MessageSpawnableSpawned : Message {
 		// Same lookups as MessageSpawnableRemoved.
 		enemy = (BaseEnemy) spawnable.GetComponent(typeof(Enemy));
 		spawnedFrom = (SpawnPoint) spawnable.GetComponent(typeof(SpawnPoint));
+		Send();
 	}
 }
 
@@ -141,6 +150,7 @@ public class MessageSquidSpawned : Message {
 		
 	public MessageSquidSpawned(Squid squid) : base("gameplay") {
 		this.squid = squid;
+		Send();
 	}
 }
 
@@ -151,6 +161,7 @@ public class MessageTentacleSegmentAdded : Message {
 	
 	public MessageTentacleSegmentAdded(Tentacle tentacle) : base("squidy") {
 		this.tentacle = tentacle;
+		Send();
 	}
 }
 
@@ -166,6 +177,7 @@ public class MessageTentacleSegmentBroken : Message {
 		this.tentacle = tentacle;
 		this.previousTentacle = previousTentacle;
 		this.@base = @base;
+		Send();
 	}
 }
 
@@ -173,5 +185,14 @@ public class MessageTentacleSegmentBroken : Message {
 [System.Serializable]
 public class MessageTimerFinished : Message {
 	public MessageTimerFinished() : base("gameplay") {
+		Send();
+	}
+}
+
+// This event is sent when a new game starts.
+[System.Serializable]
+public class MessageNewGame : Message {
+	public MessageNewGame() : base("gameplay") {
+		Send();
 	}
 }
