@@ -174,6 +174,7 @@ namespace UnityEngine
 		{
 			if (Object.IsNull(o)) return;
 			GameObject g = o as GameObject;
+			if ((g ?? (o is Component ? ((Component)o).go : null))?.asset == true) return; // assets are not destroyed
 			if (g != null)
 			{
 				foreach (Component c in g.comps.ToArray()) if (!(c is Transform)) Kill(c);
@@ -273,7 +274,16 @@ namespace UnityEngine
 		static bool CopyValue(object v, Type ft, bool all, Dictionary<object, object> map, int depth, out object r)
 		{
 			r = v;
-			if (v == null) return all || Serializable(ft);
+			if (!all && !Serializable(ft)) return false;
+			if (v == null && !all && depth < 7 && !typeof(Object).IsAssignableFrom(ft))
+			{
+				// Unity's serializer never leaves these null
+				if (ft.IsArray) r = Array.CreateInstance(ft.GetElementType(), 0);
+				else if (ft == typeof(string)) r = "";
+				else if (!ft.IsValueType && !ft.IsAbstract) r = New(ft);
+				return true;
+			}
+			if (v == null) return true;
 			if (v is Object) { object m; if (map.TryGetValue(v, out m)) r = m; return true; }
 			Type vt = v.GetType();
 			if (vt.IsValueType || v is string) return true;
@@ -295,13 +305,17 @@ namespace UnityEngine
 			}
 			if (Serializable(vt))
 			{
-				object n = vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-					? Activator.CreateInstance(vt, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
+				object n = New(vt);
 				CopyFields(v, n, vt, all, map, depth + 1);
 				r = n;
 				return true;
 			}
 			return all;
+		}
+		static object New(Type t)
+		{
+			return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 		}
 		// Types Unity would serialize by value: [Serializable] game classes and the engine's own plain classes
 		static bool Serializable(Type t)
@@ -318,7 +332,7 @@ namespace UnityEngine
 			Coroutine co = new Coroutine { owner = owner, name = name };
 			if (owner.Dead || !owner.go.activeSelf)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				co.done = true;
 				return co;
 			}
@@ -400,7 +414,7 @@ namespace UnityEngine
 			Action build;
 			if (!levels.TryGetValue(name, out build)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it is not registered."); return; }
 			foreach (GameObject g in all.ToArray())
-				if (g.Live && (object)g.transform.parent == null && !g.keep) DestroyNow(g);
+				if (g.Live && (object)g.transform.parent == null && !g.keep && (g.hideFlags & HideFlags.DontSave) == 0) DestroyNow(g);
 			Print("[level] " + name);
 			level = name;
 			levelStart = time;
@@ -413,6 +427,16 @@ namespace UnityEngine
 			foreach (Component c in wake) Wake(c);
 			RunDestroys();
 		}
+		// Start before a component's first FixedUpdate, physics message or Update
+		static void RunStarts()
+		{
+			foreach (Component c in comps.ToArray())
+				if (!c.started && c.awoken && !c.Dead && c.go.activeSelf && (!(c is Behaviour) || ((Behaviour)c).on))
+				{
+					c.started = true;
+					Send(c, "Start");
+				}
+		}
 		internal static void Frame()
 		{
 			dt = 0.02 * timeScale;
@@ -420,6 +444,7 @@ namespace UnityEngine
 			if (quit) return;
 			while (fixedTime <= time + Eps)
 			{
+				RunStarts();
 				inFixed = true;
 				CallAll("FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
@@ -427,20 +452,21 @@ namespace UnityEngine
 				inFixed = false;
 				fixedTime += Time.fixedDeltaTime;
 			}
-			foreach (Component c in comps.ToArray())
-				if (!c.started && c.awoken && !c.Dead && c.go.activeSelf && (!(c is Behaviour) || ((Behaviour)c).on))
-				{
-					c.started = true;
-					Send(c, "Start");
-				}
+			RunStarts();
 			CallAll("Update");
 			Resume(0);
 			Resume(1);
 			RunInvokes();
 			CallAll("LateUpdate");
+			RunDestroys(); // as Unity: destroyed before rendering and OnGUI
 			Camera.RenderAll();
 			GUI.BeginFrame();
-			CallAll("OnGUI");
+			foreach (Component c in comps.ToArray())
+				if (Runs(c) && Pick(c.GetType(), "OnGUI", false) != null)
+				{
+					GUI.BeginCall(); // resets the GUI state, as Unity does before each script's OnGUI
+					Send(c, "OnGUI");
+				}
 			Resume(3);
 			RunDestroys();
 			if (pendingLevel != null) { string l = pendingLevel; pendingLevel = null; LoadLevelNow(l); }

@@ -251,7 +251,7 @@ namespace UnityEngine
 		public void Render() { }
 		public void RenderWithShader(Shader shader, string replacementTag) { }
 
-		float TanHalf { get { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
+		float TanHalf { get { return (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 		// Screen pixels (origin bottom-left) and z = distance in front of the camera
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum AnimationBlendMode { Blend, Additive }
 
 	public class AnimationEvent
 	{
@@ -23,7 +21,6 @@ namespace UnityEngine
 		internal List<AnimationEvent> evs = new List<AnimationEvent>();
 		internal List<KeyValuePair<string, AnimationCurve>> curves = new List<KeyValuePair<string, AnimationCurve>>();
 		public WrapMode wrapMode;
-		public float frameRate = 30;
 		public AnimationClip() { }
 		public AnimationClip(string name, float length) { this.name = name; len = length; }
 		// The given length, or the end of its last curve
@@ -44,7 +41,6 @@ namespace UnityEngine
 			curves.RemoveAll(c => c.Key == relativePath + "|" + propertyName);
 			if (curve != null) curves.Add(new KeyValuePair<string, AnimationCurve>(relativePath + "|" + propertyName, curve));
 		}
-		public void ClearCurves() { curves.Clear(); }
 	}
 
 	public class AnimationState
@@ -56,10 +52,8 @@ namespace UnityEngine
 		public bool enabled;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		public float length { get { return clip != null ? clip.length : 0; } }
 		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0; } set { speed = value * length; } }
 		internal AnimationState CopyFor(Animation a)
 		{
 			AnimationState s = (AnimationState)MemberwiseClone();
@@ -71,7 +65,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
+		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState>();
 
@@ -89,23 +83,20 @@ namespace UnityEngine
 		public bool isPlaying { get { return S.Exists(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
-		public int GetClipCount() { return S.Count; }
 		public void AddClip(AnimationClip c, string name)
 		{
-			RemoveClip(name);
+			S.RemoveAll(s => s.name == name);
 			S.Add(new AnimationState { anim = this, clip = c, name = name });
 		}
-		public void RemoveClip(string name) { S.RemoveAll(s => s.name == name); }
 
 		public bool Play() { return clip != null && Play(S.Find(s => s.clip == clip).name); }
-		public bool Play(PlayMode mode) { return Play(); }
-		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
-		public bool Play(string name, PlayMode mode)
+		// Stops the other states of its layer
+		public bool Play(string name)
 		{
 			AnimationState st = this[name];
 			if (st == null) return false;
 			foreach (AnimationState s in S)
-				if (s != st && (mode == PlayMode.StopAll || s.layer == st.layer)) StopState(s);
+				if (s != st && s.layer == st.layer) StopState(s);
 			Begin(st, 1);
 			return true;
 		}
@@ -113,7 +104,6 @@ namespace UnityEngine
 		// No blending here: the cross-faded state takes over at once
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
 		public void Blend(string name) { Blend(name, 1, 0.3f); }
 		public void Blend(string name, float targetWeight) { Blend(name, targetWeight, 0.3f); }
 		public void Blend(string name, float targetWeight, float fadeLength) { AnimationState s = this[name]; if (s != null) Begin(s, targetWeight); }

@@ -6,10 +6,7 @@ namespace UnityEngine
 		float len;
 		public AudioClip(string name, float length) { this.name = name; len = length; }
 		public float length { get { return len; } }
-		public bool isReadyToPlay { get { return true; } }
 	}
-
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
 	public class AudioListener : Behaviour
 	{
@@ -22,10 +19,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, minVolume, maxVolume = 1, rolloffFactor = 1, minDistance = 1, maxDistance = 500, panLevel = 1;
-		public bool loop, mute, playOnAwake = true, bypassEffects;
-		public AudioRolloffMode rolloffMode;
-		public int priority = 128;
+		public float volume = 1, pitch = 1;
+		public bool loop, mute, playOnAwake = true;
 		bool playing, paused;
 		float pos, oneShotLeft;
 		public float time { get { return pos; } set { pos = value; } }
@@ -54,7 +49,6 @@ namespace UnityEngine
 			playing = true; paused = false; pos = 0;
 			Heard(clip, volume, mute);
 		}
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; paused = false; pos = 0; oneShotLeft = 0; }
 		public void Pause() { if (playing) paused = true; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }

@@ -5,14 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-
-	public class Font : Object
-	{
-		public Material material;
-	}
 
 	public class GUIStyleState
 	{
@@ -23,22 +15,10 @@ namespace UnityEngine
 	public class GUIStyle
 	{
 		public string name = "";
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
-		public Font font;
+		public GUIStyleState normal = new GUIStyleState();
 		public int fontSize;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
-		public bool wordWrap, stretchWidth = true, stretchHeight;
 		public float fixedWidth, fixedHeight;
-		public Vector2 contentOffset;
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle o)
-		{
-			name = o.name; font = o.font; fontSize = o.fontSize; fontStyle = o.fontStyle; alignment = o.alignment; wordWrap = o.wordWrap;
-			stretchWidth = o.stretchWidth; stretchHeight = o.stretchHeight; fixedWidth = o.fixedWidth; fixedHeight = o.fixedHeight; contentOffset = o.contentOffset;
-			normal = new GUIStyleState { textColor = o.normal.textColor, background = o.normal.background };
-		}
-		public static GUIStyle none { get { return new GUIStyle(); } }
 		// A style named in the current skin
 		public static implicit operator GUIStyle(string name) { return GUI.skin.GetStyle(name); }
 	}
@@ -47,22 +27,18 @@ namespace UnityEngine
 	{
 		public string text = "", tooltip = "";
 		public Texture image;
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-		public static GUIContent none { get { return new GUIContent(); } }
 	}
 
 	public class GUISkin : Object
 	{
-		public Font font;
 		public GUIStyle box = new GUIStyle { name = "box" }, label = new GUIStyle { name = "label" }, button = new GUIStyle { name = "button" };
-		public GUIStyle window = new GUIStyle { name = "window" }, textField = new GUIStyle { name = "textfield" };
+		public GUIStyle window = new GUIStyle { name = "window" };
 		public GUIStyle[] customStyles = new GUIStyle[0];
 		public GUIStyle FindStyle(string name)
 		{
-			foreach (GUIStyle s in new GUIStyle[] { box, label, button, window, textField }) if (s != null && string.Equals(s.name, name, System.StringComparison.OrdinalIgnoreCase)) return s;
+			foreach (GUIStyle s in new GUIStyle[] { box, label, button, window }) if (s != null && string.Equals(s.name, name, System.StringComparison.OrdinalIgnoreCase)) return s;
 			foreach (GUIStyle s in customStyles) if (s != null && string.Equals(s.name, name, System.StringComparison.OrdinalIgnoreCase)) return s;
 			return null;
 		}
@@ -83,11 +59,13 @@ namespace UnityEngine
 
 		// A1 calls this before each OnGUI pass
 		internal static void BeginFrame() { drawn.Clear(); }
-		internal static void Reset()
+		// A1 calls this before each component's OnGUI: like Unity, each starts with the default GUI state
+		internal static void BeginCall()
 		{
-			drawn.Clear(); cur = null; color = contentColor = backgroundColor = Color.white;
+			cur = null; color = contentColor = backgroundColor = Color.white;
 			matrix = Matrix4x4.identity; depth = 0; enabled = true; changed = false;
 		}
+		internal static void Reset() { drawn.Clear(); BeginCall(); }
 		// Lines of text on screen: visible TextMeshes, enabled GUITexts, then this frame's GUI texts
 		internal static List<string> ScreenTexts()
 		{
@@ -127,21 +105,12 @@ namespace UnityEngine
 		public static void Label(Rect r, string text, GUIStyle style) { Record(text); }
 		public static void Label(Rect r, GUIContent c) { Record(c.text); }
 		public static void Label(Rect r, GUIContent c, GUIStyle style) { Record(c.text); }
-		public static void Label(Rect r, Texture image) { }
-		public static void Label(Rect r, Texture image, GUIStyle style) { }
 		public static void Box(Rect r, string text) { Record(text); }
 		public static void Box(Rect r, string text, GUIStyle style) { Record(text); }
-		public static void Box(Rect r, Texture image) { }
 		public static bool Button(Rect r, string text) { return Pressed(text); }
 		public static bool Button(Rect r, string text, GUIStyle style) { return Pressed(text); }
-		public static bool Button(Rect r, GUIContent c) { return Pressed(c.text); }
-		public static bool Button(Rect r, GUIContent c, GUIStyle style) { return Pressed(c.text); }
 		public static void DrawTexture(Rect r, Texture image) { }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { }
 		public static void BeginGroup(Rect r) { }
-		public static void BeginGroup(Rect r, string text) { Record(text); }
-		public static void BeginGroup(Rect r, string text, GUIStyle style) { Record(text); }
 		public static void EndGroup() { }
 	}
 
@@ -153,29 +122,22 @@ namespace UnityEngine
 		public static void EndArea() { }
 		public static void Label(string text, params GUILayoutOption[] o) { GUI.Record(text); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) { GUI.Record(text); }
-		public static void Label(Texture image, params GUILayoutOption[] o) { }
 		public static void Box(string text, params GUILayoutOption[] o) { GUI.Record(text); }
-		public static void Box(string text, GUIStyle style, params GUILayoutOption[] o) { GUI.Record(text); }
 		public static bool Button(string text, params GUILayoutOption[] o) { return GUI.Pressed(text); }
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] o) { return GUI.Pressed(text); }
 		public static void Space(float pixels) { }
 		public static void FlexibleSpace() { }
 		public static void BeginHorizontal(params GUILayoutOption[] o) { }
-		public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] o) { }
 		public static void EndHorizontal() { }
 		public static void BeginVertical(params GUILayoutOption[] o) { }
-		public static void BeginVertical(GUIStyle style, params GUILayoutOption[] o) { }
 		public static void EndVertical() { }
 		public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
 		public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
-		public static GUILayoutOption ExpandWidth(bool e) { return new GUILayoutOption(); }
-		public static GUILayoutOption ExpandHeight(bool e) { return new GUILayoutOption(); }
 	}
 
 	// They change GUI.matrix as Unity's do
 	public static class GUIUtility
 	{
-		public static int hotControl, keyboardControl;
 		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot) { AroundPivot(Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scale.x, scale.y, 1)), pivot); }
 		public static void RotateAroundPivot(float angle, Vector2 pivot) { AroundPivot(Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0, 0, angle), Vector3.one), pivot); }
 		static void AroundPivot(Matrix4x4 m, Vector2 pivot)
@@ -191,13 +153,7 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Material material;
-		public Font font;
 		public Vector2 pixelOffset;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public float lineSpacing = 1, tabSize = 4;
-		public int fontSize;
-		public FontStyle fontStyle;
 	}
 
 	public class GUITexture : GUIElement
@@ -205,17 +161,12 @@ namespace UnityEngine
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Texture texture;
 		public Rect pixelInset;
-		public int border;
 	}
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Font font;
-		public float characterSize = 1, lineSpacing = 1, offsetZ, tabSize = 4;
+		public float characterSize = 1;
 		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public int fontSize;
-		public FontStyle fontStyle;
 	}
 }

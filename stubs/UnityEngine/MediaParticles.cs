@@ -7,16 +7,15 @@ namespace UnityEngine
 	public struct Particle
 	{
 		public Vector3 position, velocity;
-		public float energy, startEnergy, size, rotation, angularVelocity;
+		public float energy, startEnergy, size;
 		public Color color;
 	}
 
 	public class ParticleEmitter : Component
 	{
-		public bool enabled = true, emit = true, oneShot, useWorldSpace = true, rndRotation;
+		public bool enabled = true, emit = true, oneShot, useWorldSpace = true;
 		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3, maxEnergy = 5, minEmission = 50, maxEmission = 50;
-		public float emitterVelocityScale = 0.05f, angularVelocity, rndAngularVelocity;
-		public Vector3 worldVelocity, localVelocity, rndVelocity, ellipsoid;
+		public Vector3 worldVelocity, localVelocity, rndVelocity;
 		List<Particle> list = new List<Particle>();
 		object listOwner;
 		float toEmit;
@@ -24,7 +23,7 @@ namespace UnityEngine
 		internal bool hadParticles;
 
 		// This emitter's own particles (a clone starts with none)
-		List<Particle> P { get { if (listOwner != this) { list = new List<Particle>(); listOwner = this; hadParticles = false; } return list; } }
+		List<Particle> P { get { if (!ReferenceEquals(listOwner, this)) { list = new List<Particle>(); listOwner = this; hadParticles = false; } return list; } }
 		public int particleCount { get { return P.Count; } }
 		public Particle[] particles
 		{
@@ -43,16 +42,12 @@ namespace UnityEngine
 		static float Rnd(float a, float b) { return a + (b - a) * (float)Random.fx.NextDouble(); }
 		void EmitOne()
 		{
-			Vector3 r = new Vector3(Rnd(-1, 1), Rnd(-1, 1), Rnd(-1, 1));
-			Vector3 pos = Vector3.Scale(r, ellipsoid) * 0.5f;
 			Vector3 vel = transform.TransformDirection(localVelocity) + worldVelocity + Vector3.Scale(new Vector3(Rnd(-1, 1), Rnd(-1, 1), Rnd(-1, 1)), rndVelocity);
 			Particle p = new Particle();
-			p.position = useWorldSpace ? transform.position + transform.TransformDirection(pos) : pos;
+			p.position = useWorldSpace ? transform.position : Vector3.zero;
 			p.velocity = useWorldSpace ? vel : transform.InverseTransformDirection(vel);
 			p.size = Rnd(minSize, maxSize);
 			p.energy = p.startEnergy = Rnd(minEnergy, maxEnergy);
-			p.rotation = rndRotation ? Rnd(0, 360) : 0;
-			p.angularVelocity = angularVelocity + Rnd(-1, 1) * rndAngularVelocity;
 			ParticleAnimator a = (ParticleAnimator)GetComponent(typeof(ParticleAnimator));
 			p.color = a != null && a.colorAnimation != null && a.colorAnimation.Length > 0 ? a.colorAnimation[0] : Color.white;
 			Add(p);
@@ -71,7 +66,6 @@ namespace UnityEngine
 				p.energy -= dt;
 				if (p.energy <= 0) { l.RemoveAt(i); continue; }
 				p.position += p.velocity * dt;
-				p.rotation += p.angularVelocity * dt;
 				l[i] = p;
 			}
 			if (!emit) { burstDone = false; toEmit = 0; return; }
@@ -89,8 +83,8 @@ namespace UnityEngine
 	{
 		public bool doAnimateColor = true, autodestruct;
 		public Color[] colorAnimation = { Color.white, Color.white, Color.white, Color.white, Color.white };
-		public Vector3 worldRotationAxis, localRotationAxis, rndForce, force;
-		public float sizeGrow, damping = 1;
+		public Vector3 force;
+		public float damping = 1;
 
 		void LateUpdate()
 		{
@@ -105,7 +99,6 @@ namespace UnityEngine
 				Particle p = ps[i];
 				p.velocity += force * dt;
 				if (damping < 1) p.velocity *= Mathf.Pow(damping, dt);
-				p.size *= 1 + sizeGrow * dt;
 				if (doAnimateColor && colorAnimation != null && colorAnimation.Length > 0)
 				{
 					float life = p.startEnergy > 0 ? 1 - p.energy / p.startEnergy : 0;
@@ -119,11 +112,5 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ParticleRenderMode { Billboard, Stretch = 3, SortedBillboard = 2, HorizontalBillboard = 4, VerticalBillboard = 5 }
-
-	public class ParticleRenderer : Renderer
-	{
-		public ParticleRenderMode particleRenderMode;
-		public float lengthScale = 2, velocityScale, cameraVelocityScale, maxParticleSize = 0.25f;
-	}
+	public class ParticleRenderer : Renderer { }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: renderers, materials, shaders, textures, meshes, lights, graphics and gizmos.
 // They hold their values and draw nothing; SystemInfo answers as a capable machine.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,9 +9,6 @@ namespace UnityEngine
 		bool on = true;
 		Material[] mats = new Material[0];
 		public bool enabled { get { return on; } set { on = value; } }
-		public bool castShadows = true, receiveShadows = true;
-		public int lightmapIndex = -1;
-		public bool isVisible { get { return on && gameObject.active; } }
 		public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { sharedMaterials = new Material[] { value }; } }
 		public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = value == null ? new Material[0] : (Material[])value.Clone(); } }
 		// Like Unity: the first get copies the shared materials into this renderer's own instances
@@ -51,20 +47,6 @@ namespace UnityEngine
 	{
 		public Transform[] bones = new Transform[0];
 		public Mesh sharedMesh;
-		public bool updateWhenOffscreen, skinNormals = true;
-		public SkinQuality quality;
-	}
-
-	public enum SkinQuality { Auto, Bone1, Bone2, Bone4 }
-
-	public class LineRenderer : Renderer
-	{
-		public bool useWorldSpace = true;
-		Vector3[] points = new Vector3[0];
-		public void SetVertexCount(int n) { Array.Resize(ref points, n); }
-		public void SetPosition(int i, Vector3 p) { points[i] = p; }
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
 
 	// Once autodestruct is on and it has no parent, its object goes after `time` seconds (the trail fades)
@@ -89,12 +71,9 @@ namespace UnityEngine
 		int queue = -1;
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 		public Material(Material source) { shader = source.shader; name = source.name; queue = source.queue; props = new Dictionary<string, object>(source.props); }
-		public Material(string contents) { shader = new Shader("Custom"); name = "Custom"; }
 		public int renderQueue { get { return queue; } set { queue = value; } }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return (Vector2)Get("_MainTex_Offset", Vector2.zero); } set { props["_MainTex_Offset"] = value; } }
-		public Vector2 mainTextureScale { get { return (Vector2)Get("_MainTex_Scale", Vector2.one); } set { props["_MainTex_Scale"] = value; } }
 		object Get(string n, object def) { object v; return props.TryGetValue(n, out v) ? v : def; }
 		public bool HasProperty(string n) { return props.ContainsKey(n); }
 		public void SetColor(string n, Color c) { props[n] = c; }
@@ -105,8 +84,6 @@ namespace UnityEngine
 		public float GetFloat(string n) { object v = Get(n, 0f); return v is float ? (float)v : 0; }
 		public void SetTexture(string n, Texture t) { props[n] = t; }
 		public Texture GetTexture(string n) { return Get(n, null) as Texture; }
-		public void SetPass(int pass) { }
-		public void CopyPropertiesFromMaterial(Material m) { props = new Dictionary<string, object>(m.props); }
 	}
 
 	public class Shader : Object
@@ -116,8 +93,6 @@ namespace UnityEngine
 		internal static void Reset() { globals.Clear(); found.Clear(); }
 		internal Shader(string name) { this.name = name; }
 		public bool isSupported { get { return true; } }
-		public int maximumLOD = 1000, renderQueue = 2000;
-		public static int globalMaximumLOD = 1000;
 		// The shader of that name (all shaders exist here; one object per name)
 		public static Shader Find(string name)
 		{
@@ -131,31 +106,15 @@ namespace UnityEngine
 		public static void SetGlobalTexture(string n, Texture v) { globals[n] = v; }
 	}
 
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
-
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode;
-		public int anisoLevel = 1;
 	}
 
 	public class Texture2D : Texture
 	{
-		Color[] pixels;
-		public TextureFormat format = TextureFormat.ARGB32;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
-		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] c) { pixels = (Color[])c.Clone(); }
-		public void Apply() { }
-		public void ReadPixels(Rect source, int destX, int destY) { }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf, RGB565 = 4, ARGB4444, ARGB1555, Default }
@@ -165,7 +124,7 @@ namespace UnityEngine
 		bool created;
 		public int depth;
 		public RenderTextureFormat format;
-		public bool isPowerOfTwo, isCubemap, useMipMap;
+		public bool isPowerOfTwo;
 		public static RenderTexture active;
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.ARGB32) { }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
@@ -173,7 +132,6 @@ namespace UnityEngine
 		public bool Create() { created = true; return true; }
 		public void Release() { created = false; }
 		public bool IsCreated() { return created; }
-		public void DiscardContents() { }
 		public static RenderTexture GetTemporary(int width, int height) { return GetTemporary(width, height, 0, RenderTextureFormat.ARGB32); }
 		public static RenderTexture GetTemporary(int width, int height, int depth) { return GetTemporary(width, height, depth, RenderTextureFormat.ARGB32); }
 		public static RenderTexture GetTemporary(int width, int height, int depth, RenderTextureFormat format)
@@ -186,26 +144,11 @@ namespace UnityEngine
 	{
 		public static void Blit(Texture source, RenderTexture dest) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
-		public static void BlitMultiTap(Texture source, RenderTexture dest, Material mat, params Vector2[] offsets) { }
-		public static void DrawTexture(Rect screenRect, Texture texture) { }
-		public static void DrawTexture(Rect screenRect, Texture texture, Material mat) { }
 	}
 
 	public static class GL
 	{
-		public const int TRIANGLES = 4, QUADS = 7, LINES = 1;
 		public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
-		public static void PushMatrix() { }
-		public static void PopMatrix() { }
-		public static void LoadOrtho() { }
-		public static void LoadIdentity() { }
-		public static void Begin(int mode) { }
-		public static void End() { }
-		public static void Vertex3(float x, float y, float z) { }
-		public static void TexCoord2(float x, float y) { }
-		public static void MultiTexCoord2(int unit, float x, float y) { }
-		public static void Color(Color c) { }
 	}
 
 	public struct BoneWeight
@@ -217,14 +160,12 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0], normals = new Vector3[0];
-		public Vector4[] tangents = new Vector4[0];
-		public Vector2[] uv = new Vector2[0], uv2 = new Vector2[0];
+		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
 		public BoneWeight[] boneWeights = new BoneWeight[0];
 		public Matrix4x4[] bindposes = new Matrix4x4[0];
 		public Bounds bounds;
-		public int vertexCount { get { return vertices.Length; } }
 		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		public void RecalculateBounds()
 		{
@@ -262,54 +203,21 @@ namespace UnityEngine
 		public static bool supportsShadows { get { return true; } }
 		public static int graphicsShaderLevel { get { return 30; } }
 		public static int graphicsMemorySize { get { return 512; } }
-		public static int systemMemorySize { get { return 2048; } }
-		public static int processorCount { get { return 2; } }
-		public static string graphicsDeviceName { get { return "Stand-in GPU"; } }
-		public static string operatingSystem { get { return "Stand-in OS"; } }
 		public static bool SupportsRenderTextureFormat(RenderTextureFormat f) { return true; }
 	}
 
-	public enum QualityLevel { Fastest, Fast, Simple, Good, Beautiful, Fantastic }
-
-	public static class QualitySettings
-	{
-		static string[] levelNames = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-		static int level = 3;
-		public static string[] names { get { return (string[])levelNames.Clone(); } }
-		public static QualityLevel currentLevel { get { return (QualityLevel)level; } set { level = (int)value; } }
-		public static int GetQualityLevel() { return level; }
-		public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, levelNames.Length - 1); }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { SetQualityLevel(index); }
-		public static void IncreaseLevel() { SetQualityLevel(level + 1); }
-		public static void DecreaseLevel() { SetQualityLevel(level - 1); }
-		public static int pixelLightCount = 2, antiAliasing, masterTextureLimit, vSyncCount;
-		public static float shadowDistance = 40, lodBias = 1;
-		internal static void Reset() { level = 3; }
-	}
-
-	public enum LightType { Spot, Directional, Point }
-	public enum LightShadows { None, Hard, Soft }
-
 	public class Light : Behaviour
 	{
-		public LightType type = LightType.Point;
 		public Color color = Color.white;
-		public float intensity = 1, range = 10, spotAngle = 30, shadowStrength = 1;
-		public LightShadows shadows;
-		public int cullingMask = -1;
+		public float intensity = 1, range = 10;
 	}
 
 	// Editor drawing: nothing
 	public static class Gizmos
 	{
 		public static Color color;
-		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static void DrawRay(Vector3 from, Vector3 direction) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawIcon(Vector3 center, string name) { }
 	}
 }

@@ -88,8 +88,9 @@ namespace UnityEngine
 				if (freezeRotation) angularVelocity = Vector3.zero;
 				else
 				{
-					angularVelocity = Vector3.ClampMagnitude((angularVelocity + angAccel * dt) * Mathf.Clamp01(1 - angularDrag * dt), maxAngularVelocity);
+					angularVelocity = (angularVelocity + angAccel * dt) * Mathf.Clamp01(1 - angularDrag * dt);
 					float w = angularVelocity.magnitude;
+					if (w > maxAngularVelocity) { angularVelocity *= maxAngularVelocity / w; w = maxAngularVelocity; }
 					if (w > 1e-6f) rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity / w) * rotation;
 				}
 				position += velocity * dt;
@@ -207,7 +208,7 @@ namespace UnityEngine
 
 	public class FixedJoint : Joint { }
 
-	// Holds position only when x, y and z motion are Locked; angular limits are not simulated
+	// Holds position when x, y and z motion are Locked; angular limits are not simulated
 	public class ConfigurableJoint : Joint
 	{
 		public ConfigurableJointMotion xMotion = ConfigurableJointMotion.Free, yMotion = ConfigurableJointMotion.Free, zMotion = ConfigurableJointMotion.Free,
@@ -218,7 +219,11 @@ namespace UnityEngine
 		public JointProjectionMode projectionMode;
 		public float projectionDistance = 0.1f, projectionAngle = 5;
 		internal override bool Holds { get { return xMotion == ConfigurableJointMotion.Locked && yMotion == ConfigurableJointMotion.Locked && zMotion == ConfigurableJointMotion.Locked; } }
-		internal override bool HoldsRotation { get { return false; } }
+		// Limited or Locked on every angular axis: the rest pose, which is within the limits, is held
+		internal override bool HoldsRotation
+		{
+			get { return angularXMotion != ConfigurableJointMotion.Free && angularYMotion != ConfigurableJointMotion.Free && angularZMotion != ConfigurableJointMotion.Free; }
+		}
 	}
 
 	public static class Physics
@@ -282,7 +287,7 @@ namespace UnityEngine
 				Vector3 oc = o - ctr;
 				float b = Vector3.Dot(oc, d), cc = oc.sqrMagnitude - r * r, disc = b * b - cc;
 				if (cc <= 0 || disc < 0) return false;
-				t = -b - Mathf.Sqrt(disc);
+				t = -b - (float)Math.Sqrt(disc);
 				if (t < 0) return false;
 				n = (o + d * t - ctr).normalized;
 				return true;
