@@ -417,11 +417,13 @@ namespace UnityEngine
 				if (touching.ContainsKey(kv.Key) && touching[kv.Key] == kv.Value) continue;
 				Collider a = null, b = null;
 				foreach (Collider c in cols) { if (c.id == (int)(kv.Key >> 32)) a = c; if (c.id == (int)(kv.Key & 0xffffffff)) b = c; }
-				if (a == null || b == null || !Usable(a) || !Usable(b)) continue;
+				// As in Unity, a side that stopped detecting collisions sends no exit
+				if (a == null || b == null || !Usable(a) || !Usable(b) || Silent(a) || Silent(b)) continue;
 				Message(a, b, kv.Value, "Exit");
 				if (Usable(a) && Usable(b)) Message(b, a, kv.Value, "Exit");
 			}
 		}
+		static bool Silent(Collider c) { return c.attachedRigidbody != null && !c.attachedRigidbody.detectCollisions; }
 		static bool Touch(Collider a, Collider b)
 		{
 			Vector3 ca, cb; float ra, rb;
