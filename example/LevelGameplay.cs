@@ -177,7 +177,7 @@ public static partial class Levels {
 		Box(go, size);
 	}
 
-	//---- the squid: body, movement, lights, wake, boost, four tentacle bases, and the ambience that follows it
+	//---- the squid: body, movement, lights, wake, boost, three tentacle bases (ScoreManager's "stubbs" bonus is all three at one segment), and the ambience that follows it
 
 	static Squid SquidPrefab() {
 		GameObject go = Prefab("Squid", "SquidHead");
@@ -204,7 +204,7 @@ public static partial class Levels {
 		boost.wakeDistortEmitterPrefab = ParticlesPrefab("WakeDistort");
 
 		TentacleSkinPart[] skins = { SkinPrefab("TentacleSkinA"), SkinPrefab("TentacleSkinB"), SkinPrefab("TentacleSkinC") };
-		Vector3[] at = { V(-0.5f, 0.5f, -1), V(0.5f, 0.5f, -1), V(-0.5f, -0.5f, -1), V(0.5f, -0.5f, -1) };
+		Vector3[] at = { V(-0.5f, 0.5f, -1), V(0.5f, 0.5f, -1), V(0, -0.5f, -1) };
 		squid.tentacleBases = new TentacleBase[at.Length];
 		for (int i = 0; i < at.Length; i++) {
 			GameObject t = Obj("TentacleBase" + i, go, at[i]);
@@ -335,6 +335,7 @@ public static partial class Levels {
 	static T EnemyPrefab<T>(string name, float intensity, string enemyName, string plural, int points, GameObject model) where T : BaseEnemy {
 		GameObject go = model.transform.parent.gameObject;
 		go.AddComponent<Spawnable>().intensity = intensity;
+		go.AddComponent<LockTo2D>(); // enemies swim on the play plane
 		EnemyVisuals v = go.AddComponent<EnemyVisuals>();
 		v.skinnedMeshRenderer = Rend<SkinnedMeshRenderer>(model, 2);
 		v.eggMaterialIndex = 0;

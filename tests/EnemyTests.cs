@@ -26,10 +26,10 @@ public class Heard : MonoBehaviour
 // Job 9 (and 7, 10 where enemies meet eggs and tentacles): the example's enemy prefabs, placed in the Gameplay level.
 public class EnemyTests
 {
-	// The squid waits at the origin, its four tentacles trailing along -z.
-	static Heard Start()
+	// The squid waits at the origin, its three tentacles trailing along -z (or swims up first: they trail in the plane).
+	static Heard Start(string script = "")
 	{
-		Game.Run("", "Gameplay", 3);
+		Game.Run(script, "Gameplay", 3);
 		return new GameObject("Heard").AddComponent<Heard>();
 	}
 
@@ -52,7 +52,7 @@ public class EnemyTests
 		Egg egg = Place<Egg>(new Vector3(0, 200, 0));
 		Game.For(2.5f); // announced, thrown apart and settled
 		Assert.Contains(egg, EggManager.use.eggsActive.Cast<Egg>());
-		EnemyJelly eater = Place<EnemyJelly>(egg.transform.position + new Vector3(0, 0, -3));
+		EnemyJelly eater = Place<EnemyJelly>(egg.transform.position + new Vector3(3, 0, 0));
 		EnemyJelly shy = Place<EnemyJelly>(new Vector3(0, 10, 0));
 		EnemyJelly alone = Place<EnemyJelly>(new Vector3(100, 300, 0));
 		Game.For(0.04f);
@@ -73,11 +73,13 @@ public class EnemyTests
 	[Fact]
 	public void JellyWithFriendsChargesTheSquidAndBreaksTentacles()
 	{
-		Heard heard = Start();
+		Heard heard = Start(GameplayTests.SwimUp);
 		// two friends near it, the squid 19 ahead along its tentacles
-		Place<EnemyJelly>(new Vector3(15, 0.5f, -19));
-		Place<EnemyJelly>(new Vector3(-15, 0.5f, -19));
-		EnemyJelly jelly = Place<EnemyJelly>(new Vector3(0.5f, 0.5f, -19));
+		Vector3 at = Gameplay.use.activeSquid.transform.position + new Vector3(0.5f, -19, 0);
+		Place<EnemyJelly>(at + new Vector3(15, 0, 0));
+		Place<EnemyJelly>(at - new Vector3(15, 0, 0));
+		EnemyJelly jelly = Place<EnemyJelly>(at);
+		jelly.transform.forward = Vector3.up; // facing the squid
 		jelly.preattackFlashTime = 0.3f; // turns DoesDamage before it charges
 		jelly.damage = 1.5f;             // one bite breaks a segment
 		int from = Game.output.ToString().Length;
@@ -94,7 +96,7 @@ public class EnemyTests
 		Assert.True(c.r > 0 && c.g == 0 && c.b == 0, "all damage red: " + c);
 		Assert.NotNull(heard.broken.GetComponent<TentacleBroken>());
 		Assert.Null(heard.broken.@base);
-		Assert.True(Gameplay.use.activeSquid.GetTentacleCount() < 32);
+		Assert.True(Gameplay.use.activeSquid.GetTentacleCount() < 24);
 		Assert.Contains("[sound] breakTentacle", Since(from));
 		Assert.Equal(0, heard.died);
 	}
@@ -122,7 +124,7 @@ public class EnemyTests
 	{
 		Heard heard = Start();
 		int eggs = Object.FindObjectsOfType(typeof(Egg)).Length, score = Score, from = Game.output.ToString().Length;
-		// placed among the segments of all four tentacles: more hits than its 3 health
+		// placed among the segments of all three tentacles: more hits than its 3 health
 		EnemyJelly jelly = Place<EnemyJelly>(new Vector3(0, 0, -6));
 		Game.For(0.02f);
 

@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 public class GameplayTests
 {
 	// Swim up with the mouse held, then let go: the tentacles trail in the play plane.
-	const string SwimUp = "0.1 down mouse0\n0.1 mouse 512 740\n1 up mouse0\n";
+	public const string SwimUp = "0.1 down mouse0\n0.1 mouse 512 740\n1 up mouse0\n";
 
 	static Squid Squid { get { return Gameplay.use.activeSquid; } }
 
@@ -43,6 +43,7 @@ public class GameplayTests
 		Assert.Single(Regex.Matches(said, @"\[sound\] boost\n"));
 		Assert.Single(Regex.Matches(said, @"\[sound\] boostRecharge\n"));
 		Assert.Contains("[screen] Boost Ready!\n", Screen());
+		foreach (TentacleBase b in Squid.tentacleBases) b.tentaclesC[1].Damage(2); // each broken to one segment
 
 		TextMesh timer = GameObject.Find("Timer").GetComponent<TextMesh>();
 		for (int i = 0; i < 1000 && timer.text != "0:02"; i++) Game.For(0.5f);
@@ -52,8 +53,8 @@ public class GameplayTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal("0:00", timer.text);
 		Assert.True(timer.transform.localScale.x > 1.1f && timer.renderer.material.color.g < 1, "the last seconds pulse");
-		Assert.True(Squid.GetTentacleCount() > 30);
-		int score = before + 5000; // the "tentacles" bonus
+		Assert.Equal(3, Squid.GetTentacleCount());
+		int score = before + 2500; // the "stubbs" bonus
 		Assert.Equal(score, ScoreKeeper.instance.scoresLevel.total);
 		Assert.Matches(@"\[portal\] game summary shown\n\[portal\] profile saved\n\[portal\] level log gameScore=" + score + " score=" + score + "\n", end);
 		Assert.DoesNotContain("[error]", Game.output.ToString());
@@ -118,10 +119,11 @@ public class GameplayTests
 		Spawnable[] old = (Spawnable[])Object.FindObjectsOfType(typeof(Spawnable));
 		float room = Gameplay.use.intensityPlayer - Gameplay.use.intensitySpawned;
 		MoveTo(Squid, new Vector3(0, 240, 0));
-		Game.For(0.5f);
+		Game.For(0.02f); // spawned on entry, at the point (they move off later)
 		Spawnable[] made = ((Spawnable[])Object.FindObjectsOfType(typeof(Spawnable))).Except(old).ToArray();
 		Assert.Equal(2, made.Length); // the points at (-30, 240) and (30, 240)
 		Assert.All(made, s => Assert.Equal(s.spawnedFrom.transform.position, s.transform.position));
+		Game.For(1.2f); // egg spawns sense triggers after their first second
 		Assert.All(made, s => Assert.True(s.intensity <= room));
 		Assert.All(made, s => Assert.Contains(s, Gameplay.use.spawned.Cast<Spawnable>()));
 
@@ -132,28 +134,28 @@ public class GameplayTests
 
 		// back within 15 s: the emptied points stay inactive; 15 s after, they spawn again
 		MoveTo(Squid, new Vector3(0, 240, 0));
-		Game.For(0.5f);
+		Game.For(0.02f);
 		Assert.DoesNotContain((Spawnable[])Object.FindObjectsOfType(typeof(Spawnable)), s => s.transform.position.y == 240);
 		MoveTo(Squid, new Vector3(150, 300, 0));
 		Game.For(16);
 		MoveTo(Squid, new Vector3(0, 240, 0));
-		Game.For(0.5f);
+		Game.For(0.02f);
 		Assert.Contains((Spawnable[])Object.FindObjectsOfType(typeof(Spawnable)), s => s.transform.position.y == 240);
 		Assert.DoesNotContain("[error]", Game.output.ToString());
 	}
 
 	[Fact]
-	public void Job09_EelMoansAndDiesToTheTentaclesSweptThroughItForItsKillScore()
+	public void Job09_EelMoansAttacksAndDiesOnTheTentaclesForItsKillScore()
 	{
-		// key 3 brings an eel; from 3 s the squid swims right, and the eel is put just ahead of it
-		Game.Run("0.2 press 3\n3 down mouse0\n3 mouse 900 384\n4.5 up mouse0\n", "Gameplay", 3.6f);
+		// key 3 brings an eel 7 away; it swims in the play plane at the waiting squid, into its tentacles
+		Game.Run("0.2 press 3\n", "Gameplay", 1);
 		EnemyEel eel = (EnemyEel)Object.FindObjectOfType(typeof(EnemyEel));
-		Assert.Contains("[sound] eelMoan", Game.output.ToString());
 		Assert.Equal(EnemyAIState.Attack, eel.aiState);
+		Assert.Equal(3, eel.health); // not hit yet
 		int score = ScoreKeeper.instance.scoresLevel.total, eggs = Object.FindObjectsOfType(typeof(Egg)).Length, from = Game.output.GetStringBuilder().Length;
-		MoveTo(eel, Squid.transform.position + new Vector3(3, 0, 0));
-		Game.For(1.5f);
+		Game.For(0.6f);
 		string said = Game.output.ToString().Substring(from);
+		Assert.Contains("[sound] eelMoan", Game.output.ToString());
 		Assert.Equal(3, Regex.Matches(said, @"\[sound\] enemyHit\n").Count); // no hits after death
 		Assert.Equal(2, Regex.Matches(said, @"\[sound\] enemyDied\n").Count); // the death sound, then the eel's own
 		Assert.Equal(300, ScoreKeeper.instance.scoresLevel.total - score);
@@ -181,7 +183,7 @@ public class GameplayTests
 		int from = Game.output.GetStringBuilder().Length;
 		Game.For(0.1f);
 		Assert.Contains("[sound] breakTentacle", Game.output.ToString().Substring(from));
-		Assert.Equal(28, Squid.GetTentacleCount());
+		Assert.Equal(20, Squid.GetTentacleCount());
 		Assert.NotNull(segment.GetComponent<TentacleBroken>());
 		urchin.position = home;
 		Assert.Contains("[screen] Tentacle Broken!", Screen());
@@ -200,10 +202,10 @@ public class GameplayTests
 		Vector3 collector = GameObject.Find("CollectorLeft").transform.position;
 		MoveTo(Squid, collector);
 		Game.For(1.1f);
-		Assert.Equal(40, Squid.GetTentacleCount());
+		Assert.Equal(30, Squid.GetTentacleCount());
 		for (int i = 0; i < 6; i++) MoveTo(eggs[i], collector + new Vector3(2 * i - 5, 5, 0));
 		Game.For(2);
-		Assert.Equal(44, Squid.GetTentacleCount());
+		Assert.Equal(33, Squid.GetTentacleCount());
 		Assert.Contains("[screen] Tentacles Extended!\n", Screen());
 		// an egg on a grown tip does not stick
 		Tentacle tip = tb.tentaclesC[10];
