@@ -176,7 +176,7 @@ public static partial class Levels {
 		SceneLogos logos = go.AddComponent<SceneLogos>();
 		logos.logoPartner = Logo("LogoPartner", go);
 		logos.logoEvnerix = Logo("LogoEvnerix", go);
-		logos.validUrls = new string[] { "evvivan.com", "localhost" };
+		logos.validUrls = new string[] { "portal.example.com", "localhost" };
 	}
 
 	static GUITexture Logo(string name, GameObject parent) {

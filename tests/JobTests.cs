@@ -24,7 +24,7 @@ public class JobTests
 		try {
 			Env("EVVIVAN_USER", "Ann");
 			Env("EVVIVAN_WEBPLAYER", "1");
-			Env("SQUID_URL", "http://www.evvivan.com/games/squid");
+			Env("SQUID_URL", "http://portal.example.com/games/squid");
 			Game.Reset("");
 			Levels.Build = EnumBuildTarget.EvvivanWeb;
 			EngineHost.Run("Logos", 2.5f);
