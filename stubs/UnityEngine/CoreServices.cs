@@ -15,20 +15,16 @@ namespace UnityEngine
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = Math.Max(0, value); } }
 		// Real time does not scale: 0.02 s a frame
 		public static float realtimeSinceStartup { get { return (float)Engine.realTime; } }
-		public static int frameCount { get { return Engine.frame; } }
-		public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelStart); } }
 	}
 
 	public static class Application
 	{
 		// Loads at the end of this frame
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
-		public static string loadedLevelName { get { return Engine.level; } }
 		public static bool CanStreamedLevelBeLoaded(string levelName) { return Engine.levels.ContainsKey(levelName); }
 		public static float GetStreamProgressForLevel(string levelName) { return Engine.levels.ContainsKey(levelName) ? 1 : 0; }
 		public static void Quit() { Engine.quit = true; }
 		public static string absoluteURL { get { return Environment.GetEnvironmentVariable("SQUID_URL") ?? ""; } }
-		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 	}
 
@@ -137,23 +133,16 @@ namespace UnityEngine
 			return s.ToLowerInvariant();
 		}
 
-		public static bool GetKey(string name) { return held.Contains(name); }
 		public static bool GetKeyDown(string name) { return down.Contains(name); }
 		public static bool GetKeyUp(string name) { return up.Contains(name); }
-		public static bool GetKey(KeyCode key) { return held.Contains(Name(key)); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(Name(key)); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(Name(key)); }
-		public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
-		public static bool GetButtonUp(string buttonName) { return up.Contains(buttonName); }
 		public static bool GetMouseButton(int button) { return held.Contains("mouse" + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains("mouse" + button); }
 		public static bool GetMouseButtonUp(int button) { return up.Contains("mouse" + button); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 	}
 
 	// Kept in a file (setting SQUID_PREFS, default prefs.txt), written on each change
@@ -182,15 +171,11 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { string v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
 		public static void SetInt(string key, int value) { Set(key, "i" + value.ToString(CultureInfo.InvariantCulture)); }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { string v = Get(key, 'f'); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, 's') ?? defaultValue; }
 		public static void SetString(string key, string value) { Set(key, "s" + value); }
 		public static bool HasKey(string key) { return D.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (D.Remove(key)) Save(); }
-		public static void DeleteAll() { D.Clear(); Save(); }
 		public static void Save()
 		{
 			List<string> lines = new List<string>();
@@ -208,7 +193,6 @@ namespace UnityEngine
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogWarning(object message) { Engine.Print("[warning] " + Text(message)); }
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
 	}
 
@@ -248,7 +232,6 @@ namespace UnityEngine
 			clearFlags = other.clearFlags; backgroundColor = other.backgroundColor; targetTexture = other.targetTexture; cullingMask = other.cullingMask;
 			transform.position = other.transform.position; transform.rotation = other.transform.rotation;
 		}
-		public void Render() { }
 		public void RenderWithShader(Shader shader, string replacementTag) { }
 
 		float TanHalf { get { return (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
@@ -257,12 +240,6 @@ namespace UnityEngine
 		{
 			float x = (p.x / pixelWidth * 2 - 1) * TanHalf * aspect, y = (p.y / pixelHeight * 2 - 1) * TanHalf;
 			return transform.position + transform.rotation * new Vector3(x * p.z, y * p.z, p.z);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 w)
-		{
-			Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-			if (Mathf.Abs(l.z) < 1e-6f) l.z = 1e-6f;
-			return new Vector3((l.x / (l.z * TanHalf * aspect) + 1) * 0.5f * pixelWidth, (l.y / (l.z * TanHalf) + 1) * 0.5f * pixelHeight, l.z);
 		}
 		public Ray ScreenPointToRay(Vector3 p)
 		{

@@ -81,8 +81,6 @@ namespace UnityEngine
 		}
 		public AnimationState this[string name] { get { return S.Find(s => s.name == name); } }
 		public bool isPlaying { get { return S.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
 		public void AddClip(AnimationClip c, string name)
 		{
 			S.RemoveAll(s => s.name == name);
@@ -112,7 +110,6 @@ namespace UnityEngine
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) StopState(s); }
 		public void Rewind() { foreach (AnimationState s in S) s.time = 0; }
 		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
-		public void Sample() { foreach (AnimationState s in S) if (s.enabled) Apply(s); }
 
 		void Start() { if (playAutomatically && clip != null) Play(); }
 		void Update()

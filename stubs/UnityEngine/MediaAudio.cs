@@ -21,17 +21,16 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
 		public bool loop, mute, playOnAwake = true;
-		bool playing, paused;
-		float pos, oneShotLeft;
+		bool playing;
+		float pos;
 		public float time { get { return pos; } set { pos = value; } }
-		public bool isPlaying { get { return (playing && !paused) || oneShotLeft > 0; } }
+		public bool isPlaying { get { return playing; } }
 
-		void Awake() { playing = paused = false; pos = oneShotLeft = 0; if (playOnAwake && clip) Play(); }
+		void Awake() { playing = false; pos = 0; if (playOnAwake && clip) Play(); }
 		void Update()
 		{
 			float dt = Time.deltaTime * Mathf.Abs(pitch);
-			if (oneShotLeft > 0) oneShotLeft -= dt;
-			if (!playing || paused) return;
+			if (!playing) return;
 			pos += dt;
 			if (clip == null || pos < clip.length) return;
 			if (loop && clip.length > 0) pos = Mathf.Repeat(pos, clip.length);
@@ -45,32 +44,9 @@ namespace UnityEngine
 		}
 		public void Play()
 		{
-			if (paused && playing) { paused = false; return; }
-			playing = true; paused = false; pos = 0;
+			playing = true; pos = 0;
 			Heard(clip, volume, mute);
 		}
-		public void Stop() { playing = false; paused = false; pos = 0; oneShotLeft = 0; }
-		public void Pause() { if (playing) paused = true; }
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
-		public void PlayOneShot(AudioClip c, float volumeScale)
-		{
-			if (c == null) return;
-			oneShotLeft = Mathf.Max(oneShotLeft, c.length);
-			Heard(c, volume * volumeScale, mute);
-		}
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { PlayClipAtPoint(c, position, 1); }
-		// Like Unity: a temporary "One shot audio" object that goes when the clip ends
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float vol)
-		{
-			if (c == null) return;
-			GameObject go = new GameObject("One shot audio");
-			go.transform.position = position;
-			AudioSource s = (AudioSource)go.AddComponent(typeof(AudioSource));
-			s.playOnAwake = false;
-			s.clip = c;
-			s.volume = vol;
-			s.Play();
-			Object.Destroy(go, c.length);
-		}
+		public void Stop() { playing = false; pos = 0; }
 	}
 }

@@ -1,34 +1,15 @@
-// Stand-in for the Unity engine: immediate-mode GUI, GUIText/GUITexture and TextMesh. Nothing is drawn; the texts
+// Stand-in for the Unity engine: immediate-mode GUI, GUITexture and TextMesh. Nothing is drawn; the texts
 // drawn in the last OnGUI pass and the visible text objects make up the screen's text.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-	public class GUIStyleState
-	{
-		public Color textColor = Color.black;
-		public Texture2D background;
-	}
-
 	public class GUIStyle
 	{
 		public string name = "";
-		public GUIStyleState normal = new GUIStyleState();
-		public int fontSize;
-		public TextAnchor alignment;
 		public float fixedWidth, fixedHeight;
 		// A style named in the current skin
 		public static implicit operator GUIStyle(string name) { return GUI.skin.GetStyle(name); }
-	}
-
-	public class GUIContent
-	{
-		public string text = "", tooltip = "";
-		public Texture image;
-		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
 	}
 
 	public class GUISkin : Object
@@ -66,14 +47,12 @@ namespace UnityEngine
 			matrix = Matrix4x4.identity; depth = 0; enabled = true; changed = false;
 		}
 		internal static void Reset() { drawn.Clear(); BeginCall(); }
-		// Lines of text on screen: visible TextMeshes, enabled GUITexts, then this frame's GUI texts
+		// Lines of text on screen: visible TextMeshes, then this frame's GUI texts
 		internal static List<string> ScreenTexts()
 		{
 			List<string> all = new List<string>();
 			foreach (TextMesh t in Object.FindObjectsOfType(typeof(TextMesh)))
-				if (t.gameObject.active && Shown(t, null)) all.Add(t.text);
-			foreach (GUIText t in Object.FindObjectsOfType(typeof(GUIText)))
-				if (t.enabled && t.gameObject.active && Shown(t, t.material)) all.Add(t.text);
+				if (t.gameObject.active && Shown(t)) all.Add(t.text);
 			all.AddRange(drawn);
 			List<string> lines = new List<string>();
 			foreach (string s in all)
@@ -81,10 +60,12 @@ namespace UnityEngine
 			return lines;
 		}
 		// Its renderer (if any) enabled, and not faded out to alpha 0
-		static bool Shown(Component c, Material m)
+		static bool Shown(Component c)
 		{
 			Renderer r = c.GetComponent(typeof(Renderer)) as Renderer;
-			if (r != null) { if (!r.enabled) return false; m = r.sharedMaterial; }
+			if (r == null) return true;
+			if (!r.enabled) return false;
+			Material m = r.sharedMaterial;
 			return m == null || !m.HasProperty("_Color") || m.color.a > 0;
 		}
 		internal static void Record(string text)
@@ -103,15 +84,10 @@ namespace UnityEngine
 
 		public static void Label(Rect r, string text) { Record(text); }
 		public static void Label(Rect r, string text, GUIStyle style) { Record(text); }
-		public static void Label(Rect r, GUIContent c) { Record(c.text); }
-		public static void Label(Rect r, GUIContent c, GUIStyle style) { Record(c.text); }
 		public static void Box(Rect r, string text) { Record(text); }
 		public static void Box(Rect r, string text, GUIStyle style) { Record(text); }
 		public static bool Button(Rect r, string text) { return Pressed(text); }
 		public static bool Button(Rect r, string text, GUIStyle style) { return Pressed(text); }
-		public static void DrawTexture(Rect r, Texture image) { }
-		public static void BeginGroup(Rect r) { }
-		public static void EndGroup() { }
 	}
 
 	public static class GUILayout
@@ -127,11 +103,6 @@ namespace UnityEngine
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] o) { return GUI.Pressed(text); }
 		public static void Space(float pixels) { }
 		public static void FlexibleSpace() { }
-		public static void BeginHorizontal(params GUILayoutOption[] o) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] o) { }
-		public static void EndVertical() { }
-		public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
 		public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
 	}
 
@@ -139,7 +110,6 @@ namespace UnityEngine
 	public static class GUIUtility
 	{
 		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot) { AroundPivot(Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scale.x, scale.y, 1)), pivot); }
-		public static void RotateAroundPivot(float angle, Vector2 pivot) { AroundPivot(Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0, 0, angle), Vector3.one), pivot); }
 		static void AroundPivot(Matrix4x4 m, Vector2 pivot)
 		{
 			Vector3 p = GUI.matrix.MultiplyPoint(pivot);
@@ -147,26 +117,14 @@ namespace UnityEngine
 		}
 	}
 
-	public class GUIElement : Behaviour { }
-
-	public class GUIText : GUIElement
-	{
-		public string text = "";
-		public Material material;
-		public Vector2 pixelOffset;
-	}
-
-	public class GUITexture : GUIElement
+	public class GUITexture : Behaviour
 	{
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Texture texture;
-		public Rect pixelInset;
 	}
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public float characterSize = 1;
-		public TextAnchor anchor;
 	}
 }

@@ -30,7 +30,6 @@ namespace UnityEngine
 			get { return P.ToArray(); }
 			set { P.Clear(); if (value != null) foreach (Particle p in value) if (p.energy > 0) list.Add(p); }
 		}
-		public void ClearParticles() { P.Clear(); }
 		public void Emit() { Emit(Mathf.RoundToInt(Rnd(minEmission, maxEmission))); }
 		public void Emit(int count) { for (int i = 0; i < count; i++) EmitOne(); }
 		public void Emit(Vector3 pos, Vector3 velocity, float size, float energy, Color color)

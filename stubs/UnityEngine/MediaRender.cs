@@ -52,7 +52,7 @@ namespace UnityEngine
 	// Once autodestruct is on and it has no parent, its object goes after `time` seconds (the trail fades)
 	public class TrailRenderer : Renderer
 	{
-		public float time = 5, startWidth = 1, endWidth = 1;
+		public float time = 5;
 		public bool autodestruct;
 		float detached;
 		void Update()
@@ -68,22 +68,16 @@ namespace UnityEngine
 		internal Renderer owner;
 		Dictionary<string, object> props = new Dictionary<string, object>();
 		public Shader shader;
-		int queue = -1;
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-		public Material(Material source) { shader = source.shader; name = source.name; queue = source.queue; props = new Dictionary<string, object>(source.props); }
-		public int renderQueue { get { return queue; } set { queue = value; } }
+		public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		object Get(string n, object def) { object v; return props.TryGetValue(n, out v) ? v : def; }
 		public bool HasProperty(string n) { return props.ContainsKey(n); }
 		public void SetColor(string n, Color c) { props[n] = c; }
 		public Color GetColor(string n) { object v = Get(n, Color.white); return v is Color ? (Color)v : v is Vector4 ? (Color)(Vector4)v : Color.white; }
 		public void SetVector(string n, Vector4 v) { props[n] = v; }
-		public Vector4 GetVector(string n) { object v = Get(n, Vector4.zero); return v is Vector4 ? (Vector4)v : v is Color ? (Vector4)(Color)v : Vector4.zero; }
 		public void SetFloat(string n, float f) { props[n] = f; }
-		public float GetFloat(string n) { object v = Get(n, 0f); return v is float ? (float)v : 0; }
 		public void SetTexture(string n, Texture t) { props[n] = t; }
-		public Texture GetTexture(string n) { return Get(n, null) as Texture; }
 	}
 
 	public class Shader : Object
@@ -92,7 +86,6 @@ namespace UnityEngine
 		static Dictionary<string, Shader> found = new Dictionary<string, Shader>();
 		internal static void Reset() { globals.Clear(); found.Clear(); }
 		internal Shader(string name) { this.name = name; }
-		public bool isSupported { get { return true; } }
 		// The shader of that name (all shaders exist here; one object per name)
 		public static Shader Find(string name)
 		{
@@ -121,7 +114,6 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		bool created;
 		public int depth;
 		public RenderTextureFormat format;
 		public bool isPowerOfTwo;
@@ -129,14 +121,11 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.ARGB32) { }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
 		{ this.width = width; this.height = height; this.depth = depth; this.format = format; }
-		public bool Create() { created = true; return true; }
-		public void Release() { created = false; }
-		public bool IsCreated() { return created; }
 		public static RenderTexture GetTemporary(int width, int height) { return GetTemporary(width, height, 0, RenderTextureFormat.ARGB32); }
 		public static RenderTexture GetTemporary(int width, int height, int depth) { return GetTemporary(width, height, depth, RenderTextureFormat.ARGB32); }
 		public static RenderTexture GetTemporary(int width, int height, int depth, RenderTextureFormat format)
-		{ RenderTexture t = new RenderTexture(width, height, depth, format); t.created = true; return t; }
-		public static void ReleaseTemporary(RenderTexture t) { if (t != null) t.created = false; }
+		{ return new RenderTexture(width, height, depth, format); }
+		public static void ReleaseTemporary(RenderTexture t) { }
 	}
 
 	// Draws nothing
@@ -153,8 +142,8 @@ namespace UnityEngine
 
 	public struct BoneWeight
 	{
-		public int boneIndex0, boneIndex1, boneIndex2, boneIndex3;
-		public float weight0, weight1, weight2, weight3;
+		public int boneIndex0;
+		public float weight0;
 	}
 
 	public class Mesh : Object
@@ -167,13 +156,6 @@ namespace UnityEngine
 		public Matrix4x4[] bindposes = new Matrix4x4[0];
 		public Bounds bounds;
 		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(); return; }
-			Bounds b = new Bounds(vertices[0], Vector3.zero);
-			foreach (Vector3 v in vertices) b.Encapsulate(v);
-			bounds = b;
-		}
 		// Area-weighted face normals summed per vertex
 		public void RecalculateNormals()
 		{
@@ -187,13 +169,6 @@ namespace UnityEngine
 			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
 			normals = n;
 		}
-	}
-
-	public class MeshFilter : Component
-	{
-		Mesh shared;
-		public Mesh sharedMesh { get { return shared; } set { shared = value; } }
-		public Mesh mesh { get { return shared; } set { shared = value; } }
 	}
 
 	public static class SystemInfo

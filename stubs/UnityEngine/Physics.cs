@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
 
-	public struct SoftJointLimit { public float limit, spring, damper, bounciness; }
+	public struct SoftJointLimit { public float limit, spring; }
 
 	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
 
@@ -74,11 +74,6 @@ namespace UnityEngine
 				default: v += f; break;
 			}
 		}
-		public void MovePosition(Vector3 p) { position = p; }
-		public void MoveRotation(Quaternion r) { rotation = r; }
-		public void Sleep() { }
-		public void WakeUp() { }
-		public bool IsSleeping() { return false; }
 		internal void Integrate(float dt)
 		{
 			if (!isKinematic)
@@ -148,20 +143,11 @@ namespace UnityEngine
 		}
 	}
 
-	// Treated as a sphere of its radius
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f, height = 2;
-		public int direction = 1;
-		internal override bool Sphere(out Vector3 c, out float r) { c = transform.TransformPoint(center); r = Radius(radius); return true; }
-	}
-
 	// Moves where told, stopping on ground found below it
 	public class CharacterController : Collider
 	{
 		public Vector3 center, velocity;
-		public float radius = 0.5f, height = 2, slopeLimit = 45, stepOffset = 0.3f;
+		public float radius = 0.5f, height = 2;
 		bool grounded;
 		public bool isGrounded { get { return grounded; } }
 		internal override bool Sphere(out Vector3 c, out float r) { c = transform.TransformPoint(center); r = Radius(radius); return true; }
@@ -187,7 +173,6 @@ namespace UnityEngine
 		internal Vector3 offA, offB;     // this body in the connected body's frame, and the reverse
 		internal Quaternion rotA, rotB;
 		public Vector3 anchor, axis = Vector3.right;
-		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
 		// The offset to hold is taken when the body is connected
 		public Rigidbody connectedBody
 		{
@@ -213,11 +198,10 @@ namespace UnityEngine
 	{
 		public ConfigurableJointMotion xMotion = ConfigurableJointMotion.Free, yMotion = ConfigurableJointMotion.Free, zMotion = ConfigurableJointMotion.Free,
 			angularXMotion = ConfigurableJointMotion.Free, angularYMotion = ConfigurableJointMotion.Free, angularZMotion = ConfigurableJointMotion.Free;
-		public SoftJointLimit linearLimit, lowAngularXLimit, highAngularXLimit, angularYLimit, angularZLimit;
-		public Vector3 secondaryAxis = Vector3.up;
+		public SoftJointLimit lowAngularXLimit, highAngularXLimit, angularYLimit;
 		public bool configuredInWorldSpace;
 		public JointProjectionMode projectionMode;
-		public float projectionDistance = 0.1f, projectionAngle = 5;
+		public float projectionDistance = 0.1f;
 		internal override bool Holds { get { return xMotion == ConfigurableJointMotion.Locked && yMotion == ConfigurableJointMotion.Locked && zMotion == ConfigurableJointMotion.Locked; } }
 		// Limited or Locked on every angular axis: the rest pose, which is within the limits, is held
 		internal override bool HoldsRotation
