@@ -266,7 +266,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in k.GetFields(F))
 				{
 					if (f.IsInitOnly || f.IsLiteral) continue;
-					if (!all && !(f.IsPublic && !f.IsNotSerialized) && !f.IsDefined(typeof(SerializeField), false)) continue;
+					if (!all && !(f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) && !f.IsDefined(typeof(SerializeField), false)) continue;
 					object v;
 					if (CopyValue(f.GetValue(from), f.FieldType, all, map, depth, out v)) f.SetValue(to, v);
 				}
