@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the game's framework classes, as the Gameplay and MainMenu levels use them.
+// Issue 3: the game's framework classes, as the Gameplay level uses them (quality: JobTests.Job04).
 public class FrameworkTests
 {
 	// Drops an egg of that colour into the left collector; runs until the collector has taken it.
@@ -52,22 +52,5 @@ public class FrameworkTests
 		CollectEgg(new Color(1, 1, 0));
 		Assert.Equal(firstRed, first.totalRed);
 		Assert.DoesNotContain("[error]", Game.output.ToString());
-	}
-
-	[Fact]
-	public void QualityWhoseTestFailedIsRefusedInTheMenuAndQPicksMedium()
-	{
-		Game.Run("0.5 click Settings\n1.5 click Low\n2 click High\n2.5 screen\n3 press q\n", "MainMenu", 0);
-		// Before the manager tests its settings: High needs more video memory than the machine has.
-		QualityManager.instance.qualitySettings[2].videoMemory = SystemInfo.graphicsMemorySize * 2;
-		Game.For(1);
-		Assert.Equal("Medium", QualityManager.instance.currentSetting.name);
-		Game.For(0.8f); // in the settings, Low is clicked
-		Assert.Equal("Low", QualityManager.instance.currentSetting.name);
-		string output = Game.For(1); // High is clicked: refused
-		Assert.Equal("Low", QualityManager.instance.currentSetting.name);
-		Assert.Contains("[screen] Can't see anything? We're fixing it! For now PRESS Q to play on Medium quality.", output);
-		Game.For(0.5f); // Q
-		Assert.Equal("Medium", QualityManager.instance.currentSetting.name);
 	}
 }
