@@ -20,7 +20,6 @@ public class ScoreKeeper : MonoBehaviour {
 		public int points;
 	}
 	
-	public float comboTime = 3;	// seconds a combo made at run time lasts
 	public List<ScoreCombo> combos = new List<ScoreCombo>();
 	public BonusPoints[] bonuses;	// set by the scene
 	
@@ -54,7 +53,6 @@ public class ScoreKeeper : MonoBehaviour {
 		ScoreCombo combo = new ScoreCombo();
 		combo.type = type;
 		combo.name = type.Substring(0,1).ToUpper() + type.Substring(1);
-		combo.time = comboTime;
 		combos.Add(combo);
 		return combo;
 	}

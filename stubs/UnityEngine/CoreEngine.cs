@@ -42,7 +42,7 @@ namespace UnityEngine
 			time = fixedTime = realTime = levelStart = runStart = 0; dt = 0.02; frame = 0; timeScale = 1;
 			Time.fixedDeltaTime = 0.02f;
 			Input.Reset(); PlayerPrefs.Reset(); Physics.Reset();
-			Random.Reset(); // A2: also resets the media statics
+			Random.Reset(); // also resets the media statics
 		}
 
 		// ---- types and messages

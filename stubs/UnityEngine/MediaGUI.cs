@@ -38,9 +38,9 @@ namespace UnityEngine
 		public static bool enabled = true, changed;
 		public static GUISkin skin { get { if (cur == null) cur = builtin ?? (builtin = new GUISkin()); return cur; } set { cur = value; } }
 
-		// A1 calls this before each OnGUI pass
+		// The frame loop calls this before each OnGUI pass
 		internal static void BeginFrame() { drawn.Clear(); }
-		// A1 calls this before each component's OnGUI: like Unity, each starts with the default GUI state
+		// The frame loop calls this before each component's OnGUI: like Unity, each starts with the default GUI state
 		internal static void BeginCall()
 		{
 			cur = null; color = contentColor = backgroundColor = Color.white;
