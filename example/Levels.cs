@@ -130,7 +130,6 @@ public static partial class Levels {
 		GameObject go = Obj("Main Camera", null, pos, "MainCamera");
 		Camera cam = go.AddComponent<Camera>();
 		cam.fieldOfView = 60;
-		go.AddComponent<AudioListener>();
 		return cam;
 	}
 

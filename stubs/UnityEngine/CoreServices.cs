@@ -135,7 +135,6 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(string name) { return down.Contains(name); }
 		public static bool GetKeyUp(string name) { return up.Contains(name); }
-		public static bool GetKeyDown(KeyCode key) { return down.Contains(Name(key)); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(Name(key)); }
 		public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
 		public static bool GetMouseButton(int button) { return held.Contains("mouse" + button); }
@@ -190,9 +189,7 @@ namespace UnityEngine
 		public static void Log(object message) { Engine.Print(Text(message)); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogError(object message) { Engine.Print("[error] " + Text(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogWarning(object message) { Engine.Print("[warning] " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
 	}
 
@@ -211,7 +208,6 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0.02f);
 		public RenderTexture targetTexture;
-		public int cullingMask = -1;
 		public float pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
 		public float pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
 		public float aspect { get { return pixelWidth / pixelHeight; } }
@@ -229,7 +225,7 @@ namespace UnityEngine
 		public void CopyFrom(Camera other)
 		{
 			fieldOfView = other.fieldOfView; nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane; depth = other.depth;
-			clearFlags = other.clearFlags; backgroundColor = other.backgroundColor; targetTexture = other.targetTexture; cullingMask = other.cullingMask;
+			clearFlags = other.clearFlags; backgroundColor = other.backgroundColor; targetTexture = other.targetTexture;
 			transform.position = other.transform.position; transform.rotation = other.transform.rotation;
 		}
 		public void RenderWithShader(Shader shader, string replacementTag) { }

@@ -390,7 +390,6 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Abs(float f) { return Math.Abs(f); }
@@ -416,16 +415,14 @@ namespace UnityEngine
 	{
 		const int FixedSeed = 12345;
 		static System.Random rng = new System.Random(FixedSeed);
-		static int curSeed = FixedSeed;
 		// for cosmetic randomness (particles), so effects don't shift the game's draws
 		internal static System.Random fx = new System.Random(FixedSeed + 1);
 		// EngineHost.Reset calls this; it also resets the other media statics
 		internal static void Reset()
 		{
-			seed = FixedSeed; fx = new System.Random(FixedSeed + 1);
-			AudioListener.Reset(); GUI.Reset(); Shader.Reset();
+			rng = new System.Random(FixedSeed); fx = new System.Random(FixedSeed + 1);
+			GUI.Reset(); Shader.Reset();
 		}
-		public static int seed { get { return curSeed; } set { curSeed = value; rng = new System.Random(value); } }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

@@ -9,10 +9,8 @@ namespace UnityEngine
 
 	public class AnimationEvent
 	{
-		public string functionName = "", stringParameter = "";
-		public float time, floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
+		public string functionName = "";
+		public float time;
 	}
 
 	public class AnimationClip : Object
@@ -142,10 +140,7 @@ namespace UnityEngine
 				if (loops && len > 0) t += Mathf.Floor((from - e.time) / len + 1) * len;
 				for (; t <= to && (t > from || (from == 0 && t == 0)); t += len)
 				{
-					object arg = e.objectReferenceParameter != null ? e.objectReferenceParameter : !string.IsNullOrEmpty(e.stringParameter) ? e.stringParameter
-						: e.floatParameter != 0 ? e.floatParameter : e.intParameter != 0 ? (object)e.intParameter : null;
-					if (arg == null) gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
-					else gameObject.SendMessage(e.functionName, arg, SendMessageOptions.DontRequireReceiver);
+					gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
 					if (!loops || len <= 0) break;
 				}
 			}

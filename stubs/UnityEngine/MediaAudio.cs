@@ -8,19 +8,12 @@ namespace UnityEngine
 		public float length { get { return len; } }
 	}
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1;
-		public static bool pause;
-		internal static void Reset() { volume = 1; pause = false; }
-	}
-
 	// Plays in game time: isPlaying turns false after the clip's length unless it loops
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		bool playing;
 		float pos;
 		public float time { get { return pos; } set { pos = value; } }
@@ -36,16 +29,16 @@ namespace UnityEngine
 			if (loop && clip.length > 0) pos = Mathf.Repeat(pos, clip.length);
 			else { playing = false; pos = 0; }
 		}
-		// Prints the clip's name when the listener could hear it
-		static void Heard(AudioClip c, float vol, bool muted)
+		// Prints the clip's name when it could be heard
+		static void Heard(AudioClip c, float vol)
 		{
-			if (c != null && vol > 0 && !muted && AudioListener.volume > 0 && !AudioListener.pause && EngineHost.Out != null)
+			if (c != null && vol > 0 && EngineHost.Out != null)
 				EngineHost.Out.WriteLine("[sound] " + c.name);
 		}
 		public void Play()
 		{
 			playing = true; pos = 0;
-			Heard(clip, volume, mute);
+			Heard(clip, volume);
 		}
 		public void Stop() { playing = false; pos = 0; }
 	}

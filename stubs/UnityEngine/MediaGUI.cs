@@ -16,14 +16,11 @@ namespace UnityEngine
 	{
 		public GUIStyle box = new GUIStyle { name = "box" }, label = new GUIStyle { name = "label" }, button = new GUIStyle { name = "button" };
 		public GUIStyle window = new GUIStyle { name = "window" };
-		public GUIStyle[] customStyles = new GUIStyle[0];
-		public GUIStyle FindStyle(string name)
+		public GUIStyle GetStyle(string name)
 		{
 			foreach (GUIStyle s in new GUIStyle[] { box, label, button, window }) if (s != null && string.Equals(s.name, name, System.StringComparison.OrdinalIgnoreCase)) return s;
-			foreach (GUIStyle s in customStyles) if (s != null && string.Equals(s.name, name, System.StringComparison.OrdinalIgnoreCase)) return s;
-			return null;
+			return new GUIStyle { name = name };
 		}
-		public GUIStyle GetStyle(string name) { return FindStyle(name) ?? new GUIStyle { name = name }; }
 	}
 
 	public class GUILayoutOption { }

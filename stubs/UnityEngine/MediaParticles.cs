@@ -15,7 +15,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true, emit = true, oneShot, useWorldSpace = true;
 		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3, maxEnergy = 5, minEmission = 50, maxEmission = 50;
-		public Vector3 worldVelocity, localVelocity, rndVelocity;
+		public Vector3 worldVelocity, localVelocity;
 		List<Particle> list = new List<Particle>();
 		object listOwner;
 		float toEmit;
@@ -41,7 +41,7 @@ namespace UnityEngine
 		static float Rnd(float a, float b) { return a + (b - a) * (float)Random.fx.NextDouble(); }
 		void EmitOne()
 		{
-			Vector3 vel = transform.TransformDirection(localVelocity) + worldVelocity + Vector3.Scale(new Vector3(Rnd(-1, 1), Rnd(-1, 1), Rnd(-1, 1)), rndVelocity);
+			Vector3 vel = transform.TransformDirection(localVelocity) + worldVelocity;
 			Particle p = new Particle();
 			p.position = useWorldSpace ? transform.position : Vector3.zero;
 			p.velocity = useWorldSpace ? vel : transform.InverseTransformDirection(vel);
@@ -76,14 +76,13 @@ namespace UnityEngine
 		}
 	}
 
-	// Colours particles over their life, applies force and damping; with autodestruct removes its object once its
+	// Colours particles over their life, applies force; with autodestruct removes its object once its
 	// emitter has had particles and they are all gone
 	public class ParticleAnimator : Component
 	{
-		public bool doAnimateColor = true, autodestruct;
+		public bool autodestruct;
 		public Color[] colorAnimation = { Color.white, Color.white, Color.white, Color.white, Color.white };
 		public Vector3 force;
-		public float damping = 1;
 
 		void LateUpdate()
 		{
@@ -97,8 +96,7 @@ namespace UnityEngine
 			{
 				Particle p = ps[i];
 				p.velocity += force * dt;
-				if (damping < 1) p.velocity *= Mathf.Pow(damping, dt);
-				if (doAnimateColor && colorAnimation != null && colorAnimation.Length > 0)
+				if (colorAnimation != null && colorAnimation.Length > 0)
 				{
 					float life = p.startEnergy > 0 ? 1 - p.energy / p.startEnergy : 0;
 					float f = Mathf.Clamp01(life) * (colorAnimation.Length - 1);

@@ -19,7 +19,7 @@ namespace UnityEngine
 
 	public struct SoftJointLimit { public float limit, spring; }
 
-	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider; }
 
 	public class Collision
 	{
@@ -42,7 +42,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
+		public Vector3 velocity, angularVelocity;
 		public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7;
 		public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
 		internal Vector3 accel, angAccel;
@@ -56,7 +56,7 @@ namespace UnityEngine
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
 		{
 			AddForce(force, mode);
-			AddTorque(Vector3.Cross(position - transform.TransformPoint(centerOfMass), force), mode);
+			AddTorque(Vector3.Cross(position - transform.position, force), mode);
 		}
 		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 		// Torque acts as on a unit body of this mass
@@ -432,7 +432,7 @@ namespace UnityEngine
 				{
 					collider = other, rigidbody = theirs,
 					relativeVelocity = (mine != null ? mine.velocity : Vector3.zero) - (theirs != null ? theirs.velocity : Vector3.zero),
-					contacts = new[] { new ContactPoint { point = point, normal = (cs - point).normalized, thisCollider = self, otherCollider = other } }
+					contacts = new[] { new ContactPoint { point = point, normal = (cs - point).normalized, thisCollider = self } }
 				};
 			}
 			string msg = (trigger ? "OnTrigger" : "OnCollision") + stage;
