@@ -3,8 +3,8 @@ using UnityEngine;
 // The engine's part: each level's objects, components and inspector values, built in code.
 // Art is a blank placeholder. Components are added in the order their Awake/Start must run.
 public static partial class Levels {
-	/// <summary>The build the Global object says it runs in (tests may change it before a run).</summary>
-	public static EnumBuildTarget Build = EnumBuildTarget.EvvivanStandalone;
+	/// <summary>The build the Global object says it runs in: SQUID_BUILD names it (tests may change it before a run).</summary>
+	public static EnumBuildTarget Build = System.Enum.Parse<EnumBuildTarget>(System.Environment.GetEnvironmentVariable("SQUID_BUILD") ?? "EvvivanStandalone");
 	public const int LayerTerrain = 8;
 
 	public static void RegisterAll() {
@@ -139,6 +139,7 @@ public static partial class Levels {
 		if (!Global.instance) {
 			Global g = Obj("Global").AddComponent<Global>();
 			g.build = Build;
+			g.debug = System.Environment.GetEnvironmentVariable("SQUID_DEBUG") == "1";
 			g.gameVersion = "1.0";
 		}
 		if (!Evvivan.instance) {
