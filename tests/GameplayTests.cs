@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 5-10 played through the example's levels on input scripts; physics has no collision response,
-// so the tests put eggs, enemies and the urchin where a swim would have taken them.
+// Jobs 5-10 played through the example's levels on input scripts; a blind script can't steer to an egg, an
+// enemy or the urchin, so the tests put them where a swim would have taken them.
 public class GameplayTests
 {
 	// Swim up with the mouse held, then let go: the tentacles trail in the play plane.
@@ -57,6 +57,18 @@ public class GameplayTests
 		int score = before + 2500; // the "stubbs" bonus
 		Assert.Equal(score, ScoreKeeper.instance.scoresLevel.total);
 		Assert.Matches(@"\[portal\] game summary shown\n\[portal\] profile saved\n\[portal\] level log gameScore=" + score + " score=" + score + "\n", end);
+		Assert.DoesNotContain("[error]", Game.output.ToString());
+	}
+
+	[Fact]
+	public void Job05_TheSeaFloorAndTheWallsHoldTheSwimmingSquidIn()
+	{
+		// the mouse held below the squid, then far to its left: it comes to rest on the floor, then on the left wall
+		Game.Run("0.2 down mouse0\n0.2 mouse 512 20\n3 mouse 10 384\n", "Gameplay", 0.2f);
+		Vector3 low = Vector3.zero;
+		for (int i = 0; i < 100; i++) { Game.For(0.1f); low = Vector3.Min(low, Squid.transform.position); }
+		Assert.InRange(low.y, -18.6f, -18.4f); // the floor's top is at -20, the squid's radius 1.5
+		Assert.InRange(low.x, -193.6f, -193.4f); // the wall's face is at -195
 		Assert.DoesNotContain("[error]", Game.output.ToString());
 	}
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: plain physics. Bodies integrate forces, joints hold offsets, overlaps send
-// trigger and collision messages, rays hit sphere and box colliders. No collision response.
+// trigger and collision messages, rays hit sphere and box colliders. Static colliders block bodies; bodies need no
+// response to each other.
 using System;
 using System.Collections.Generic;
 
@@ -297,7 +298,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		// One fixed step: integrate, hold joints, then send overlap messages
+		// One fixed step: integrate, hold joints, send overlap messages, then static colliders block bodies
 		internal static void Step(float dt)
 		{
 			Dictionary<Rigidbody, Vector3> start = new Dictionary<Rigidbody, Vector3>(ReferenceEqualityComparer.Instance);
@@ -312,6 +313,53 @@ namespace UnityEngine
 			}
 			HoldJoints(joints, start, dt);
 			Overlaps(cols);
+			Block(cols);
+		}
+
+		// A non-trigger collider with no rigidbody is static: a non-kinematic body's non-trigger sphere (every body
+		// in the game has one) that overlaps it is moved out along the contact normal, to a hair inside so the
+		// contact stays, and loses its velocity into it. A CharacterController keeps its own Move.
+		const float Skin = 0.001f;
+		static void Block(List<Collider> cols)
+		{
+			List<Collider> walls = cols.FindAll(w => !w.isTrigger && !(w is CharacterController) && w.attachedRigidbody == null);
+			foreach (Collider c in cols)
+			{
+				Rigidbody rb = c.attachedRigidbody;
+				if (c.isTrigger || rb == null || rb.isKinematic || !rb.detectCollisions) continue;
+				foreach (Collider w in walls)
+				{
+					Vector3 ctr, wc; float r, wr;
+					if (!Usable(c) || !Usable(w) || !c.Sphere(out ctr, out r) || ignored.Contains(Key(c, w))) continue;
+					// the nearest point of the wall's surface, and whether the body's centre is inside the wall
+					Vector3 s; bool inside;
+					if (w.Sphere(out wc, out wr)) { s = wc + (ctr - wc).normalized * wr; inside = (ctr - wc).sqrMagnitude < wr * wr; }
+					else s = Surface((BoxCollider)w, ctr, out inside);
+					Vector3 n = (inside ? s - ctr : ctr - s).normalized;
+					float depth = inside ? (s - ctr).magnitude + r : r - (ctr - s).magnitude;
+					if (depth <= Skin) continue;
+					rb.transform.position += n * (depth - Skin);
+					float into = Vector3.Dot(rb.velocity, n);
+					if (into < 0) rb.velocity -= n * into;
+				}
+			}
+		}
+		// The point on the box's surface nearest to p, which may be inside it
+		static Vector3 Surface(BoxCollider b, Vector3 p, out bool inside)
+		{
+			Vector3 q = b.Closest(p);
+			inside = q == p;
+			if (!inside) return q;
+			Vector3 l = b.transform.InverseTransformPoint(p);
+			float best = float.MaxValue;
+			for (int i = 0; i < 6; i++)
+			{
+				Vector3 f = l;
+				f[i / 2] = b.center[i / 2] + b.size[i / 2] * (i % 2 == 0 ? 0.5f : -0.5f);
+				Vector3 w = b.transform.TransformPoint(f);
+				if ((w - p).sqrMagnitude < best) { best = (w - p).sqrMagnitude; q = w; }
+			}
+			return q;
 		}
 
 		// Each body follows at most one leader: a holding joint makes its own body follow the connected body,
