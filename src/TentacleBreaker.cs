@@ -10,7 +10,7 @@ public class TentacleBreaker : MonoBehaviour
       // on segments that have already broken off.
       if (col.gameObject.tag == "Tentacle") {
         Tentacle t = (Tentacle)(col.collider.GetComponent(typeof(Tentacle)));
-        t.@base.BreakTentacle(t);
+        if (t.@base) t.@base.BreakTentacle(t);
       }
     }
   }

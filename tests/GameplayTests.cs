@@ -202,8 +202,16 @@ public class GameplayTests
 		Assert.Equal(0, Time.timeScale);
 
 		Vector3 was = segment.transform.position;
-		Game.For(2.7f); // Return at 4 s: play goes on; the piece twitches and fades
+		Game.For(2); // Return at 4 s, the hint fades for 1 s: play goes on; the piece twitches half a second later
 		Assert.Equal(1, Time.timeScale);
+		// the urchin against another segment of the broken-off piece breaks nothing more
+		urchin.position = segment.next.next.transform.position + outward * 4.55f;
+		from = Game.output.GetStringBuilder().Length;
+		Game.For(0.05f);
+		urchin.position = home;
+		Assert.Equal(20, Squid.GetTentacleCount());
+		Assert.DoesNotContain("[error]", Game.output.ToString().Substring(from));
+		Game.For(0.65f); // the piece twitches and fades
 		Assert.True((segment.transform.position - was).magnitude > 5, "twitches");
 		Assert.True(segment.tentacleSkin.renderer.material.color.r < 0.9f, "fades");
 		Game.For(1.2f);
