@@ -109,7 +109,7 @@ public class EnemyEel : BaseEnemy {
 	public override void OnStateChange(EnemyAIState newState, EnemyAIState oldState) {
 		if (newState == EnemyAIState.Move) trackPoint = SelectMovePoint();
 		if (newState == EnemyAIState.Attack) StartCoroutine("Chomp");
-		else StopAllCoroutines();
+		else StopCoroutine("Chomp");
 	}
 	
 	public override void Damage(float amount, Collision col, string type, GameObject source) {

@@ -160,7 +160,7 @@ public class GameplayTests
 	public void Job09_EelMoansAttacksAndDiesOnTheTentaclesForItsKillScore()
 	{
 		// key 3 brings an eel 7 away; it swims in the play plane at the waiting squid, into its tentacles
-		Game.Run("0.2 press 3\n", "Gameplay", 1);
+		Game.Run("0.2 press 3\n4 press return\n", "Gameplay", 1);
 		EnemyEel eel = (EnemyEel)Object.FindObjectOfType(typeof(EnemyEel));
 		Assert.Equal(EnemyAIState.Attack, eel.aiState);
 		Assert.Equal(3, eel.health); // not hit yet
@@ -176,6 +176,17 @@ public class GameplayTests
 		Assert.Contains("[screen] Eel Kill\n[screen] x1\n", Screen());
 		Game.For(1.5f);
 		Assert.True(!eel, "faded and gone");
+
+		// once Return has closed the egg hint, two more wander far off: they keep moaning (every 1-4 s) and flap
+		// once a 3-s swim cycle, at 2.5 s
+		Game.For(2);
+		Spawnable prefab = ((DebugSpawner)Object.FindObjectOfType(typeof(DebugSpawner))).prefabSpawns[2];
+		foreach (float x in new[] { -150f, 150f }) Object.Instantiate(prefab, new Vector3(x, 300, 0), Quaternion.identity);
+		from = Game.output.GetStringBuilder().Length;
+		Game.For(8);
+		said = Game.output.ToString().Substring(from);
+		Assert.True(Regex.Matches(said, @"\[sound\] eelMoan\n").Count >= 4, "each moans at least twice");
+		Assert.Equal(4, Regex.Matches(said, @"\[sound\] eelFlap\n").Count);
 		Assert.DoesNotContain("[error]", Game.output.ToString());
 	}
 
