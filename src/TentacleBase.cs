@@ -251,11 +251,12 @@ public class TentacleBase : MonoBehaviour
     System.Collections.ArrayList eggsDetached = new System.Collections.ArrayList();
 
     // Walks from the tip back to the broken segment, detaching it and all segments after it; index
-    // 0 is never visited, so the first segment cannot lose its stickies here.
-    for (int i = tentacles.Count-1; i > 0; i--)
+    // 0 is never visited, so the first segment cannot lose its stickies here. A sticky's disconnect
+    // rebuilds tentacles, so the walk keeps the list it started with.
+    ArrayList chain = tentacles;
+    for (int i = chain.Count-1; i > 0; i--)
     {
-      Tentacle t = (Tentacle)tentacles[i];
-      t.@base = null;
+      Tentacle t = (Tentacle)chain[i];
       t.connected = false;
       t.connectedToBase = false;
       Sticky [] stickies = (Sticky [])t.stickies.ToArray(typeof(Sticky));
@@ -272,6 +273,8 @@ public class TentacleBase : MonoBehaviour
           sticky.StartCoroutine(sticky.Disconnect());
         }
       }
+      // Cleared after the stickies so their disconnect still reaches the base.
+      t.@base = null;
 
       if (t == tentacleToBreak) {
         break;

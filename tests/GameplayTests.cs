@@ -96,7 +96,7 @@ public class GameplayTests
 	public void Job07_EggsStickTwoASegmentThrowWithTheirDistanceAndCollectForScore()
 	{
 		// Throw at 2 s holds nothing (ignored); Return at 4 dismisses the egg hint; the eggs are thrown at 6
-		Game.Run(SwimUp + "2 press Throw\n4 press return\n6 press Throw\n", "Gameplay", 1.2f);
+		Game.Run(SwimUp + "2 press Throw\n4 press return\n6 press Throw\n10 press return\n", "Gameplay", 1.2f);
 		Egg[] eggs = Enumerable.Range(0, 3).Select(i => (Egg)Object.Instantiate(EggManager.use.prefabEgg, new Vector3(-60 - 5 * i, 300, 0), Quaternion.identity)).ToArray();
 		Game.For(2.3f);
 		Assert.Empty(EggManager.use.eggsOnSquid);
@@ -121,6 +121,22 @@ public class GameplayTests
 		string screen = Screen();
 		Assert.Matches(@"\[screen\] Egg Throw: \d+\.\dm!\n", screen);
 		Assert.Contains("[screen] Egg Collect\n[screen] x3\n", screen);
+
+		// an egg held beyond a segment that breaks comes free, and sticks again to what is left (Return at 10
+		// closes the broken-tentacle hint)
+		TentacleBase tb = segment.@base;
+		Egg held = (Egg)Object.Instantiate(EggManager.use.prefabEgg, new Vector3(-60, 300, 0), Quaternion.identity);
+		Game.For(1);
+		MoveTo(held, Vector3.Scale(tb.tentaclesC[5].transform.position, new Vector3(1, 1, 0)));
+		Game.For(0.1f);
+		Assert.Same(tb.tentaclesC[5], held.sticky.connectedTentacle);
+		tb.tentaclesC[4].Damage(10);
+		Assert.Null(held.sticky.connectedTentacle);
+		Assert.Equal(0, tb.stickyCount);
+		Game.For(4);
+		MoveTo(held, Vector3.Scale(tb.tentaclesC[2].transform.position, new Vector3(1, 1, 0)));
+		Game.For(0.1f);
+		Assert.Same(tb.tentaclesC[2], held.sticky.connectedTentacle);
 		Assert.DoesNotContain("[error]", Game.output.ToString());
 	}
 
