@@ -28,7 +28,7 @@ public class SquidOld : MonoBehaviour {
 		int[] meshTriangles = new int[] {0, 1, 2, 1, 3, 2};
 		mesh.triangles = meshTriangles;
 		mesh.RecalculateNormals();
-		smr.material = new Material(Shader.Find(" Diffuse"));
+		smr.material = new Material(Shader.Find("Diffuse"));
 		BoneWeight[] meshBoneWeights = new BoneWeight[4];
 		meshBoneWeights[0].boneIndex0 = 0;
 		meshBoneWeights[0].weight0 = 1;
