@@ -25,7 +25,7 @@ public class HintEgg : MonoBehaviour {
 	public IEnumerator FadeIn() {
 		Time.timeScale = 0;
 		while(fade < 1) {
-			if(isDone) break;
+			if(isDone) yield break;
 			fade += Global.realDeltaTime/0.5f;
 			
 			yield return null;

@@ -27,7 +27,7 @@ public class HintMovement : MonoBehaviour {
 	/// </summary>
 	public IEnumerator FadeIn() {
 		while(fade < 1) {
-			if(isDone) break;
+			if(isDone) yield break;
 			fade += Time.deltaTime/0.5f;
 			
 			yield return null;

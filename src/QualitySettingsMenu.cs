@@ -38,9 +38,8 @@ public class QualitySettingsMenu : MonoBehaviour
 	
 	public void SelectionDown (QualitySelection selection)
 	{
-		// Input is accepted only while settings are open; while disabled this check lets clicks
-		// through.
-		if(!mainMenu.inSettings && enabled) return;
+		// Input is accepted only while settings are open and the menu is enabled.
+		if(!mainMenu.inSettings || !enabled) return;
 		
 		// Refuse a setting whose graphics test did not pass all checks.
 		foreach(var qualitySetting in QualityManager.instance.qualitySettings)

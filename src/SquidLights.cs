@@ -90,7 +90,7 @@ public class SquidLights : MonoBehaviour
 			lightWorld.intensity = Mathf.Lerp( 1, 2, height.positionTop );
 			lightWorld.range = Mathf.Lerp( 1200, 3000, height.positionTop );
 			// Near the top the world light brightens, reaches further and whitens.
-			lightWorld.color = Color.Lerp( lightWorld.color, Color.white, height.positionTop );
+			targetColorWorld = Color.Lerp( targetColorWorld, Color.white, height.positionTop );
 		}
 
 		float depthGodray = Helpers.PercentInRange( height.positionWorld, raysLow, raysHigh );
