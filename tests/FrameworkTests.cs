@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the game's framework classes, as the Gameplay level uses them (quality: JobTests.Job04).
+// The game's framework classes, as the Gameplay level uses them (quality: JobTests.Job04).
 public class FrameworkTests
 {
 	// Drops an egg of that colour into the left collector; runs until the collector has taken it.

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Issue 7: each tentacle segment is listed once.
+// Each tentacle segment is listed once.
 public class TentacleTests
 {
 	[Fact]
