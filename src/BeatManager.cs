@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using System.Runtime.CompilerServices;
 
 [System.Serializable]
@@ -26,37 +25,37 @@ public class BeatManager : MonoBehaviour
 	{
 		// A random clip each trigger; an empty sounds array fails here.
 		int index = UnityEngine.Random.Range(0, beats[0].sounds.Length);
-		GameSounds.instance.PlayTrack(beats[0].sounds[RuntimeServices.NormalizeArrayIndex(beats[0].sounds, index)].name);
+		GameSounds.instance.PlayTrack(beats[0].sounds[index].name);
 	}
 
 	public void Track1 ()
 	{
 		int index = UnityEngine.Random.Range(0, beats[1].sounds.Length);
-		GameSounds.instance.PlayTrack(beats[1].sounds[RuntimeServices.NormalizeArrayIndex(beats[1].sounds, index)].name);
+		GameSounds.instance.PlayTrack(beats[1].sounds[index].name);
 	}
 
 	public void Track2 ()
 	{
 		int index = UnityEngine.Random.Range(0, beats[2].sounds.Length);
-		GameSounds.instance.PlayTrack(beats[2].sounds[RuntimeServices.NormalizeArrayIndex(beats[2].sounds, index)].name);
+		GameSounds.instance.PlayTrack(beats[2].sounds[index].name);
 	}
 
 	public void Track3 ()
 	{
 		int index = UnityEngine.Random.Range(0, beats[3].sounds.Length);
-		GameSounds.instance.PlayTrack(beats[3].sounds[RuntimeServices.NormalizeArrayIndex(beats[3].sounds, index)].name);
+		GameSounds.instance.PlayTrack(beats[3].sounds[index].name);
 	}
 
 	public void Track4 ()
 	{
 		int index = UnityEngine.Random.Range(0, beats[4].sounds.Length);
-		GameSounds.instance.PlayTrack(beats[4].sounds[RuntimeServices.NormalizeArrayIndex(beats[4].sounds, index)].name);
+		GameSounds.instance.PlayTrack(beats[4].sounds[index].name);
 	}
 
 	public void Track5 ()
 	{
 		int index = UnityEngine.Random.Range(0, beats[5].sounds.Length);
-		GameSounds.instance.PlayTrack(beats[5].sounds[RuntimeServices.NormalizeArrayIndex(beats[5].sounds, index)].name);
+		GameSounds.instance.PlayTrack(beats[5].sounds[index].name);
 	}
 
 	/// <summary>
@@ -66,12 +65,12 @@ public class BeatManager : MonoBehaviour
 	{
 		int index = UnityEngine.Random.Range(0, beats[6].sounds.Length);
 		// Requires beats to have at least eight entries if this is ever called.
-		GameSounds.instance.PlayTrack(beats[6].sounds[RuntimeServices.NormalizeArrayIndex(beats[6].sounds, index)].name);
+		GameSounds.instance.PlayTrack(beats[6].sounds[index].name);
 	}
 
 	public void Track7 ()
 	{
 		int index = UnityEngine.Random.Range(0, beats[7].sounds.Length);
-		GameSounds.instance.PlayTrack(beats[7].sounds[RuntimeServices.NormalizeArrayIndex(beats[7].sounds, index)].name);
+		GameSounds.instance.PlayTrack(beats[7].sounds[index].name);
 	}
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityEngineInternal;
-using Boo.Lang.Runtime;
 using System.Runtime.CompilerServices;
 
 [System.Serializable]
@@ -100,12 +98,12 @@ public class CatcherTest : MonoBehaviour
 			return;
 		}
 		component.isScored = true;
-		hue += PolarityManager.use.types[RuntimeServices.NormalizeArrayIndex(PolarityManager.use.types, component.type)].hue;
+		hue += PolarityManager.use.types[component.type].hue;
 		balls++;
 
 		// Each ball pulls the colour 15% toward its type, so later balls weigh more than earlier
 		// ones.
-		color = ColorHSV.Lerp(color, PolarityManager.use.types[RuntimeServices.NormalizeArrayIndex(PolarityManager.use.types, component.type)].color, 0.15f);
+		color = ColorHSV.Lerp(color, PolarityManager.use.types[component.type].color, 0.15f);
 		color.a = 0.3f;
 		renderer.material.color = color;
 

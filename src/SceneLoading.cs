@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using System.Runtime.CompilerServices;
 
 [System.Serializable]
@@ -12,7 +11,7 @@ public class SceneLoading : MonoBehaviour
 	public void Update ()
 	{
 		// Progress runs 0 to 1, shown as a whole percentage.
-		percentageText.text = RuntimeServices.op_Addition(Mathf.RoundToInt(100 * Application.GetStreamProgressForLevel("MainMenu")), "%");
+		percentageText.text = Mathf.RoundToInt(100 * Application.GetStreamProgressForLevel("MainMenu")) + "%";
 		// Checked every frame, so the level loads on the first frame the stream is ready.
 		if (Application.CanStreamedLevelBeLoaded("MainMenu")) {
 			Application.LoadLevel("MainMenu");

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using System.Runtime.CompilerServices;
 
 [System.Serializable]
@@ -38,11 +37,8 @@ public class SimpleSineMove : MonoBehaviour
 
 	public void RecordLastPositions ()
 	{
-		for (int i = 0; i < lastPositions.Length; i = checked(i + 1)) {
-			Vector3[] array = lastPositions;
-			ref Vector3 reference = ref array[RuntimeServices.NormalizeArrayIndex(array, i)];
-			Vector3 position = tailTransforms[RuntimeServices.NormalizeArrayIndex(tailTransforms, i)].position;
-			reference = position;
+		for (int i = 0; i < lastPositions.Length; i++) {
+			lastPositions[i] = tailTransforms[i].position;
 		}
 	}
 }

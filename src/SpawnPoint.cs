@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo;
 using System.Collections;
 
 [System.Serializable]

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 using System.Runtime.CompilerServices;
 
 [System.Serializable]
@@ -19,7 +17,7 @@ public class StickyPlusRelease : MonoBehaviour
 
 	public void OnCollisionEnter (Collision col)
 	{
-		Tentacle component = (Tentacle)(UnityRuntimeServices.Invoke(col.gameObject, "GetComponent", new object[] { typeof(Tentacle) }, typeof(MonoBehaviour)));
+		Tentacle component = (Tentacle)col.gameObject.GetComponent(typeof(Tentacle));
 		if (!component) {
 			return;
 		}
@@ -28,14 +26,14 @@ public class StickyPlusRelease : MonoBehaviour
 		}
 		// The joint sits on the tentacle's object, not this one, so releasing must destroy this
 		// stored reference.
-		joint = (FixedJoint)(UnityRuntimeServices.Invoke(col.gameObject, "AddComponent", new object[] { typeof(FixedJoint) }, typeof(MonoBehaviour)));
+		joint = (FixedJoint)col.gameObject.AddComponent(typeof(FixedJoint));
 		joint.connectedBody = rigidbody;
 		isAttached = true;
 		// Light mass and no collisions let the tentacle carry the ball without being dragged or
 		// blocked.
 		rigidbody.mass = 0.1f;
 		rigidbody.detectCollisions = false;
-		RuntimeServices.SetProperty(collider, "isTrigger", true);
+		collider.isTrigger = true;
 	}
 
 	public void Update ()
@@ -46,7 +44,7 @@ public class StickyPlusRelease : MonoBehaviour
 			// PreventReattach ends.
 			Destroy(joint);
 			StartCoroutine(PreventReattach());
-			RuntimeServices.SetProperty(collider, "isTrigger", false);
+			collider.isTrigger = false;
 		}
 	}
 

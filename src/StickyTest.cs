@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 using System.Runtime.CompilerServices;
 
 [System.Serializable]
@@ -12,7 +10,7 @@ public class StickyTest : MonoBehaviour
 
 	public void OnCollisionEnter (Collision col)
 	{
-		Tentacle component = (Tentacle)(UnityRuntimeServices.Invoke(col.gameObject, "GetComponent", new object[] { typeof(Tentacle) }, typeof(MonoBehaviour)));
+		Tentacle component = (Tentacle)col.gameObject.GetComponent(typeof(Tentacle));
 		if (!component) {
 			return;
 		}
@@ -21,8 +19,8 @@ public class StickyTest : MonoBehaviour
 		}
 		// Only attaches while the tentacle's stickyCount is below 1.
 		if (component.stickyCount < 1) {
-			object obj = UnityRuntimeServices.Invoke(col.gameObject, "AddComponent", new object[] { "FixedJoint" }, typeof(MonoBehaviour));
-			RuntimeServices.SetProperty(obj, "connectedBody", rigidbody);
+			FixedJoint joint = (FixedJoint)col.gameObject.AddComponent("FixedJoint");
+			joint.connectedBody = rigidbody;
 			isAttached = true;
 			// Removes this object's own ConfigurableJoint so only the new FixedJoint holds it.
 			Destroy(GetComponent(typeof(ConfigurableJoint)));

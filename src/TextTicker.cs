@@ -42,7 +42,7 @@ public class TextTicker : MonoBehaviour {
 		float multiplier = 1/(float)(maximumEvents-eventsBeforeFade+1);
 		
 		for(int i = 0; i < events.Count; i++) {
-			TextEvent textEvent = (TextEvent)Boo.Lang.Runtime.RuntimeServices.Coerce(events[i],typeof(TextEvent));
+			TextEvent textEvent = (TextEvent)events[i];
 			
 			if(i < eventsBeforeFade)
 				textEvent.maximumAlpha = 1;
