@@ -10,9 +10,9 @@ public class CopyTest : MonoBehaviour
 	public void Start ()
 	{
 		// Ten by ten grid, one hundred copies five units apart on x and y.
-		for (int i = 0; i < 10; i = checked(i + 1)) {
-			for (int j = 0; j < 10; j = checked(j + 1)) {
-				BallTest ballTest = (BallTest)(GameObject.Instantiate(source, source.transform.position + checked(new Vector3((float)(i * 5), (float)(j * 5), (float)0)), source.transform.rotation));
+		for (int i = 0; i < 10; i++) {
+			for (int j = 0; j < 10; j++) {
+				BallTest ballTest = (BallTest)GameObject.Instantiate(source, source.transform.position + new Vector3(i * 5, j * 5, 0), source.transform.rotation);
 				ballTest.type = PolarityManager.use.GetRandomType();
 			}
 		}

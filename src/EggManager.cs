@@ -96,7 +96,7 @@ public class EggManager : MonoBehaviour {
 				ColorHSV hsv = new ColorHSV(msg.enemyVisuals.eggColor);
 				float hue = hsv.h;
 				// Hue shifts by up to ±10 degrees and wraps into 0–360, so 355 + 8 becomes 3.
-				hue += UnityEngine.Random.Range(10f*-1f,10f);
+				hue += UnityEngine.Random.Range(-10f,10f);
 				if (hue > 360) hue -= 360;
 				if (hue < 0) hue += 360;
 				ColorHSV shifted = new ColorHSV(hue, hsv.s, hsv.v, hsv.a);

@@ -54,7 +54,7 @@ public class EnemyCrab : BaseEnemy {
 			if (vectorToPoint.sqrMagnitude > 1)
 				vectorToPoint = vectorToPoint.normalized * moveSpeed;
 			if (!controllerC.isGrounded)
-				vectorToPoint.y = moveSpeed * -1;
+				vectorToPoint.y = -moveSpeed;
 			controllerC.Move(vectorToPoint * Time.deltaTime);
 		}
 	}
@@ -100,7 +100,7 @@ public class EnemyCrab : BaseEnemy {
 		if (newState == EnemyAIState.Move) {
 			// Picks a point up to 40 units left or right, then pushes it away from each nearby
 			// enemy so crabs spread apart.
-			trackPoint = transform.position + new Vector3(Random.Range(40f * -1, 40f), 0, 0);
+			trackPoint = transform.position + new Vector3(Random.Range(-40f, 40f), 0, 0);
 			foreach (object item in nearbyEnemies) {
 				GameObject enemy = item as GameObject;
 				trackPoint += new Vector3(transformC.position.x - enemy.transform.position.x, 0, 0);
@@ -118,7 +118,7 @@ public class EnemyCrab : BaseEnemy {
 		yield return new WaitForSeconds(preattackFlashTime);
 		visuals.SpecialColorOn(visuals.attackColor);
 		animationC.CrossFade("snap");
-		MessageEnemyAttack message = new MessageEnemyAttack(this);
+		new MessageEnemyAttack(this);
 		SetClawsTag("DoesDamage");
 		visuals.damageOnEffect.emit = true;
 		yield return new WaitForSeconds(animationC["snap"].length * 0.9f);

@@ -93,7 +93,7 @@ public class EnemyEel : BaseEnemy {
 	}
 	
 	public Vector3 SelectMovePoint() {
-		Vector3 movePoint = Quaternion.Euler(0, 0, Random.Range(attackConeAngle * -1, attackConeAngle)) * moveDir * attackConeDistance;
+		Vector3 movePoint = Quaternion.Euler(0, 0, Random.Range(-attackConeAngle, attackConeAngle)) * moveDir * attackConeDistance;
 		RaycastHit hit;
 		// If a wall lies toward the chosen point, the point is pushed well off the wall along its
 		// normal.

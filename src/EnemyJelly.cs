@@ -43,7 +43,7 @@ public class EnemyJelly : BaseEnemy {
 		// The forward burst that makes up the charge, followed by a one-second bubble trail.
 		rigidbodyC.AddRelativeForce(Vector3.forward * 3000, ForceMode.Acceleration);
 		StartCoroutine(FireJets(1));
-		MessageEnemyAttack message = new MessageEnemyAttack(this);
+		new MessageEnemyAttack(this);
 		yield return new WaitForSeconds(1.0f);
 		visuals.SpecialColorOff();
 		aiState = EnemyAIState.Idle;

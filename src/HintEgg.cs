@@ -43,7 +43,7 @@ public class HintEgg : MonoBehaviour {
 		isDone = true;
 		
 		while(fade > 0) {
-			fade -= (float)Global.realDeltaTime;
+			fade -= Global.realDeltaTime;
 			yield return null;
 		}
 		

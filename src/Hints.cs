@@ -33,8 +33,7 @@ public class HintStubby : MonoBehaviour {
 		//Set opacity
 		GUI.color = Color.white;
 		Color color = GUI.color;
-		float alpha;
-		color.a = alpha = fade;
+		color.a = fade;
 		GUI.color = color;		
 		GUILayout.BeginArea(rect, "Healing Tentacles", "window");
 		GUILayout.Label("Ouch!  You're low on tentacles.");
@@ -125,8 +124,7 @@ public class HintTentacleBreak : MonoBehaviour {
 		//Set opacity
 		GUI.color = Color.white;
 		Color color = GUI.color;
-		float alpha;
-		color.a = alpha = fade;
+		color.a = fade;
 		GUI.color = color;		
 		GUILayout.BeginArea(rect, "Tentacle Broken!", "window");
 		GUILayout.Label("You lost a piece of tentacle!");

@@ -14,12 +14,9 @@ public class PolarityManager : MonoBehaviour
 	{
 		// Last one to wake wins; other scripts read types through this static.
 		use = this;
-		int i = 0;
-		DataBall[] array = types;
-
-		for (int length = array.Length; i < length; i = checked(i + 1)) {
-			array[i].colorHSV = new ColorHSV(array[i].color);
-			array[i].hue = array[i].colorHSV.h;
+		for (int i = 0; i < types.Length; i++) {
+			types[i].colorHSV = new ColorHSV(types[i].color);
+			types[i].hue = types[i].colorHSV.h;
 		}
 	}
 

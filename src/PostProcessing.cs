@@ -137,7 +137,7 @@ public class PostProcessing : MonoBehaviour
 			cam.clearFlags = CameraClearFlags.SolidColor;
 			cam.targetTexture = depthRenderTexture;
 			Shader.SetGlobalTexture("_GlobalDepthTexture", depthRenderTexture);
-			Shader.SetGlobalVector("_GlobalDepthTextureSize", new Vector4((float)depthRenderTexture.width, (float)depthRenderTexture.height, 0.0f, 0.0f));
+			Shader.SetGlobalVector("_GlobalDepthTextureSize", new Vector4(depthRenderTexture.width, depthRenderTexture.height, 0.0f, 0.0f));
 			cam.RenderWithShader(Shader.Find("Hidden/Depth Replace"), "RenderType");
 		}
 

@@ -21,9 +21,7 @@ public class SceneLogos : MonoBehaviour
 	{
 		yield return new WaitForSeconds(1.5f);
 
-		float opacity = 0;
-
-		opacity = 0.5f;
+		float opacity = 0.5f;
 		// From 0.5 opacity at 0.8 per second this fade takes about 0.6 seconds.
 		while (opacity > 0) {
 			opacity -= Time.deltaTime * 0.80f;
@@ -55,13 +53,11 @@ public class SceneLogos : MonoBehaviour
 		//Check Webplayer for referral
 		if (Evvivan.instance.isWebPlayer && Global.instance.build == EnumBuildTarget.EvvivanWeb) {
 			bool isValidUrl = false;
-			int i = 0;
-			string[] array = validUrls;
 
 			// Substring match, so any valid entry appearing anywhere in the page address passes;
 			// an empty list never passes.
-			for (int arrlen = array.Length; i < arrlen; i++) {
-				if (Application.absoluteURL.Contains(array[i])) {
+			for (int i = 0; i < validUrls.Length; i++) {
+				if (Application.absoluteURL.Contains(validUrls[i])) {
 					isValidUrl = true;
 				}
 			}
@@ -81,8 +77,7 @@ public class SceneLogos : MonoBehaviour
 	public void OnGUI ()
 	{
 		// Only value 1 draws anything; other values show no GUI.
-		int num = show;
-		switch (num) {
+		switch (show) {
 		case 1:
 			GUIHardware();
 			break;

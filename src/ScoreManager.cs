@@ -183,7 +183,7 @@ public class ScoreManager : MonoBehaviour {
 		
 		if(points >= 0) {
 			obj = textTest;
-			posTxt = String.Format("{0:#,0}{1}", points, suffix);;
+			posTxt = String.Format("{0:#,0}{1}", points, suffix);
 		} else {
 			obj = textTest;
 			posTxt = String.Format("{0:#,0}{1}", points*-1, suffix);

@@ -24,7 +24,7 @@ public class SimpleSineMove : MonoBehaviour
 	{
 		// Moves by the difference of two sine samples, so y follows 5·sin(1.5t) exactly, not an
 		// accumulated estimate.
-		Vector3 vector = new Vector3(10 * Time.deltaTime, 5 * (Mathf.Sin(1.5f * Time.time) - Mathf.Sin(1.5f * (Time.time - Time.deltaTime))), (float)0);
+		Vector3 vector = new Vector3(10 * Time.deltaTime, 5 * (Mathf.Sin(1.5f * Time.time) - Mathf.Sin(1.5f * (Time.time - Time.deltaTime))), 0);
 		transform.position = transform.position + vector;
 		RecordLastPositions();
 

@@ -51,7 +51,7 @@ public class TentacleBase : MonoBehaviour
   public void UpdateTentacles()
   {
     // Calculate squid's color
-    float hueColor = hue / (float) stickyCount;
+    float hueColor = hue / stickyCount;
     Color squidColor = new ColorHSV(hueColor, Helpers.PercentInRange(stickyCount, 0, 6), 1).ToColor();
 
     foreach (Tentacle tentacle in tentacles)
@@ -99,7 +99,7 @@ public class TentacleBase : MonoBehaviour
       SoftJointLimit lowLimit = joint.lowAngularXLimit;
       // Joint swing widens toward the tip, from plus or minus 5 degrees at the base to nearly plus
       // or minus 55 at the end.
-      lowLimit.limit = (i / count * (50f * -1) - 5f);
+      lowLimit.limit = (i / count * -50f - 5f);
       joint.lowAngularXLimit = lowLimit;
       SoftJointLimit highLimit = joint.highAngularXLimit;
       highLimit.limit = (i / count * 50f + 5f);
@@ -154,7 +154,7 @@ public class TentacleBase : MonoBehaviour
     // hang from the last segment at its nextPosition.
     if (tentacles.Count == 0)
     {
-      body = body = transform.parent.rigidbody;
+      body = transform.parent.rigidbody;
       pos = transform.position;
     }
     else
@@ -190,7 +190,7 @@ public class TentacleBase : MonoBehaviour
     joint.angularYMotion = ConfigurableJointMotion.Limited;
     joint.angularZMotion = ConfigurableJointMotion.Locked;
     SoftJointLimit lowLimit = joint.lowAngularXLimit;
-    lowLimit.limit = (40f * -1);
+    lowLimit.limit = -40f;
     joint.lowAngularXLimit = lowLimit;
     SoftJointLimit highLimit = joint.highAngularXLimit;
     highLimit.limit = (40f);
@@ -215,7 +215,7 @@ public class TentacleBase : MonoBehaviour
     {
       if (tentacle != t)
       {
-        Physics.IgnoreCollision((Collider)tentacle.collider, (Collider)t.collider);
+        Physics.IgnoreCollision(tentacle.collider, t.collider);
       }
     }
 

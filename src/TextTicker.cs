@@ -52,7 +52,7 @@ public class TextTicker : MonoBehaviour {
 			if(tickerAnchor == TextTickerAnchor.BottomCenter) textEvent.targetPosition = startPosition+Vector3.up*verticalOffset*i;
 			else if(tickerAnchor == TextTickerAnchor.TopCenter) textEvent.targetPosition = startPosition+Vector3.down*verticalOffset*i;
 			else
-				Debug.LogError( ((object)tickerAnchor)+" not supported yet. :(" );
+				Debug.LogError( tickerAnchor+" not supported yet. :(" );
 		}
 	}
 	
