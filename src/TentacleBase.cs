@@ -239,11 +239,11 @@ public class TentacleBase : MonoBehaviour
     joint.connectedBody = null;
     joint.configuredInWorldSpace = true;
 
-    Tentacle tBroken = null;
+    Tentacle previousTentacle = null;
 
     if (tentacleToBreak.previous)
     {
-      tBroken = tentacleToBreak.previous;
+      previousTentacle = tentacleToBreak.previous;
       tentacleToBreak.previous.next = null;
       tentacleToBreak.previous = null;
     }
@@ -289,7 +289,7 @@ public class TentacleBase : MonoBehaviour
     // chain and gain TentacleBroken.
     BuildList();
 
-    new MessageTentacleSegmentBroken(tentacleToBreak, tBroken, this);
+    new MessageTentacleSegmentBroken(tentacleToBreak, previousTentacle, this);
   }
 
   public void OnDrawGizmos()

@@ -54,8 +54,8 @@ public class TentacleSkin : MonoBehaviour
       newTentacle.tentacleSkin = tentacleSkinPart;
       tentacleSkinPart.tentacle = newTentacle;
     } else {
-      TentacleSkinPart whatever = newTentacle.previous.tentacleSkin;
-      int sequenceIndex = whatever.tentacleSequenceIndex + 1;
+      TentacleSkinPart previousSkin = newTentacle.previous.tentacleSkin;
+      int sequenceIndex = previousSkin.tentacleSequenceIndex + 1;
       // Prefabs are used in rotation, wrapping back to index 0 after the last.
       if (sequenceIndex == tentaclePrefabs.Length)
         sequenceIndex = 0;
@@ -63,15 +63,15 @@ public class TentacleSkin : MonoBehaviour
       tentacleSkinPart.tentacleSequenceIndex = sequenceIndex;
       // The new part's root hangs from the previous skin's middle bone, and the previous skin's
       // end bone moves onto the new segment, so neighbouring meshes share a joint.
-      tentacleSkinPart.tentacleParts[0].parent = whatever.tentacleParts[1];
+      tentacleSkinPart.tentacleParts[0].parent = previousSkin.tentacleParts[1];
       tentacleSkinPart.tentacleParts[0].localPosition = new Vector3(0, 0, 0);
       tentacleSkinPart.tentacleParts[0].localRotation = Quaternion.identity;
       tentacleSkinPart.tentacleParts[0].localScale = new Vector3(1, 1, 1);
-      whatever.tentacleParts[2].parent = newTentacle.transform;
-      whatever.tentacleParts[2].localPosition = new Vector3(0, 0, 0);
-      whatever.tentacleParts[2].localRotation = rotationCorrection;
-      whatever.tentacleParts[2].localScale = new Vector3(1, 1, 1);
-      tentacleSkinPart.tentacleParts[1].parent = whatever.tentacleParts[2];
+      previousSkin.tentacleParts[2].parent = newTentacle.transform;
+      previousSkin.tentacleParts[2].localPosition = new Vector3(0, 0, 0);
+      previousSkin.tentacleParts[2].localRotation = rotationCorrection;
+      previousSkin.tentacleParts[2].localScale = new Vector3(1, 1, 1);
+      tentacleSkinPart.tentacleParts[1].parent = previousSkin.tentacleParts[2];
       tentacleSkinPart.tentacleParts[1].localPosition = new Vector3(0, 0, 0);
       tentacleSkinPart.tentacleParts[1].localRotation = Quaternion.identity;
       tentacleSkinPart.tentacleParts[1].localScale = new Vector3(1, 1, 1);
