@@ -25,8 +25,8 @@ public class GameSounds : MonoBehaviour
 
 	public void Start()
 	{
-		// Subscribes to three channels; the underscore-prefixed handlers below look to be called
-		// by message type.
+		// Subscribes to three channels; the underscore-prefixed handlers below are called by
+		// message type.
 		Messenger.instance.Listen( "enemy", this );
 		Messenger.instance.Listen( "gameplay", this );
 		Messenger.instance.Listen( "squidy", this );

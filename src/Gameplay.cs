@@ -363,8 +363,7 @@ public class Gameplay : MonoBehaviour
 		float red = 0.0f;
 		float blue = 180 - Mathf.Abs(180 - h);
 		
-		// The else branch works out to h - 180, which is negative for hue above 180; such a
-		// negative value lowers the red total and raises the red pool.
+		// Above hue 180 the else branch works out to h - 180, so red rises again toward 360.
 		if(h < 180) red = 180 - h;
 		else red = 180 - (360 - h);
 		

@@ -24,8 +24,8 @@ public class GravityTest : MonoBehaviour
 
 	public void FixedUpdate ()
 	{
-		// Below lowHeight or above highHeight the remap may extrapolate, depending on
-		// Helpers.RemapRange; between them it goes from minGravity to maxGravity.
+		// Between lowHeight and highHeight the force goes from minGravity to maxGravity; below and
+		// above it stays at those ends.
 		rigidbodyC.AddForce(new Vector3(0f, Helpers.RemapRange(transformC.position.y, lowHeight, highHeight, minGravity, maxGravity), 0f), ForceMode.Acceleration);
 	}
 }

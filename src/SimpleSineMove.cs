@@ -10,7 +10,7 @@ public class SimpleSineMove : MonoBehaviour
 	
 	public float turnSpeed = 180;
 
-	// Private memberY
+	// Private
 	private Vector3[] lastPositions;
 
 	public void Start ()
