@@ -149,7 +149,4 @@ public class SquidMovement : MonoBehaviour {
 		
 		DebugWatch.Add("Twist Angle",twistAngle);
 	}
-
-	public void Main() {
-	}
 }

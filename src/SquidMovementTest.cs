@@ -100,7 +100,4 @@ public class SquidMovementTest : MonoBehaviour {
 		
 		DebugWatch.Add("Twist Angle",twistAngle);
 	}
-
-	public void Main() {
-	}
 }

@@ -1,18 +1,8 @@
 using UnityEngine;
 using System;
 
-using Linq = System.Linq;
-
-using Object = UnityEngine.Object;
-using Array = System.Array;
-using Math = System.Math;
-
 [Serializable]
 public class SquidOld : MonoBehaviour {
-	public SquidOld() {	
-	} 
-	
-	
 	public void Start() {
 		gameObject.AddComponent(typeof(Animation));
 		gameObject.AddComponent(typeof(SkinnedMeshRenderer));
@@ -66,9 +56,5 @@ public class SquidOld : MonoBehaviour {
 		clip.SetCurve("Lower", typeof(Transform), "m_LocalPosition.z", curve);
 		animation.AddClip(clip,"test");
 		animation.Play("test");
-	} 
-	
-	
-	public void Main() {
 	} 
 }

@@ -1,11 +1,6 @@
 using UnityEngine;
 using System;
 
-using Linq = System.Linq;
-
-using Object = UnityEngine.Object;
-using Array = System.Array;
-using Math = System.Math;
 using Random = UnityEngine.Random;
 
 [AddComponentMenu("Squid/Squid Wake")]
@@ -74,8 +69,5 @@ public class SquidWake : MonoBehaviour {
 					GameSounds.instance.Swish(diff);
 			}
 		}
-	}
-
-	public void Main() {
 	}
 }

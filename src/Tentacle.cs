@@ -2,12 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-using Linq = System.Linq;
-
-using Object = UnityEngine.Object;
-using Array = System.Array;
-using Math = System.Math;
-
 [AddComponentMenu("Squid/Tentacle")]
 
 [Serializable]
@@ -112,9 +106,5 @@ public class Tentacle : MonoBehaviour {
 		// base-connected segment.
 		if (!connectedToBase && @base && health < 0)
 			@base.BreakTentacle(this);
-	} 
-	
-	
-	public void Main() {
 	} 
 } 
