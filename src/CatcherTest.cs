@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using System.Runtime.CompilerServices;
 
 [System.Serializable]
 public class CatcherTest : MonoBehaviour
